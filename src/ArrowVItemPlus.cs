@@ -1,0 +1,37 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+
+public class ArrowVItemPlus : Items {
+
+  public ArrowVItemPlus() {
+    title = "V-Element+";
+    desc = "Add the V-line power to the selected basic element.";
+    spriteName = "item-VBombPlus";
+    isDirectUsage = false;
+    costCoins = 200;
+    costHonor = 1;
+  }
+  
+  public override void execute() {
+    if (checkQuantity()) {
+      Utils.toast(title + " selected...");
+    }
+  }
+  
+  public override void execute(int x, int y) {
+    GameManager gm = JMFUtils.gm;
+    
+    if (!gm.board[x, y].isFilled || !(gm.board[x, y].piece.pd as NormalPiece)) {
+      gm.audioScript.badMoveSoundFx.play();
+      return;
+    }
+    
+    int slotNum = gm.board[x, y].piece.slotNum;
+    PieceDefinition specialPiece = gm.pieceManager.GetComponent<VerticalPiece>();
+    gm.board[x, y].convertToSpecialNoDestroy(specialPiece, slotNum);
+    usedAnItem();
+    
+    gm.audioScript.convertingSpecialFx.play();
+    gm.notifyBoardHasChanged();
+  }
+  
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+
+
+/// <summary>
+/// Static state shared across scenes; it persists until the app reloads the domain or code resets
+/// it.
+/// </summary>
+public static class JMFItem
+{
+     public const string inUseImageName = "gem selector 1";
+ 
+    public static ItemUse selected = ItemUse.NONE;
+    public static Items inView = Items.GREMDROP;
+    public static GameObject viewerPanelRef = null;
+
+    public static tk2dTextMesh mainQtyTxt;
+    public static tk2dTextMesh subQtyTxt;
+
+
+}
