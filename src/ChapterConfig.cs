@@ -24,7 +24,7 @@ public class ChapterConfig : MonoBehaviour {
 		// the chapter.
 		int starReach = LevelManager.getStarProgress(lb.singleSceneName);
 		sr = (StarReached)starReach;
-		if (sr == StarReached.NONE && LevelProgressOverride) {
+		if (sr == StarReached.LOCKED && LevelProgressOverride) {
 			sr = StarReached.NONE;
 		}
 
@@ -32,7 +32,7 @@ public class ChapterConfig : MonoBehaviour {
 	}
 
 	private void setupProgress() {
-		if (sr == StarReached.NONE) {
+		if (sr == StarReached.LOCKED) {
 			locked.SetActive(true);
 			unlocked.SetActive(false);
 		} else {

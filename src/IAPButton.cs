@@ -60,7 +60,7 @@ public class IAPButton : MonoBehaviour {
                             Utils.toast(Player1.chr.title+" is already at Max Level~!");
                             return;
                           }
-                          Utils.confirmThis(afterConfirmed, "Are you sure you want to Max Level your " + Player1.chr.title+"?", _glad:0.8f);
+                          Utils.confirmThis(afterConfirmed, "Are you sure you want to Max Level your " + Player1.chr.title+"?", textSize:0.8f);
                             break;
       
       

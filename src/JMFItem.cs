@@ -10,8 +10,8 @@ public static class JMFItem
 {
      public const string inUseImageName = "gem selector 1";
  
-    public static ItemUse selected = ItemUse.NONE;
-    public static Items inView = Items.GREMDROP;
+    public static ItemUse selected = null;
+    public static Items inView = null;
     public static GameObject viewerPanelRef = null;
 
     public static tk2dTextMesh mainQtyTxt;

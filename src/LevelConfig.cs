@@ -24,7 +24,7 @@ public class LevelConfig : MonoBehaviour {
 	private void loadProgress() {
 		int starReach = LevelManager.getStarProgress(lb.sceneToPlayName);
 		sr = (StarReached) starReach;
-		if (sr == StarReached.NONE && LevelProgressOverride) {
+		if (sr == StarReached.LOCKED && LevelProgressOverride) {
 			sr = StarReached.NONE;
 		}
 
@@ -34,7 +34,7 @@ public class LevelConfig : MonoBehaviour {
 	}
 
 	private void setupProgress() {
-		if (sr == StarReached.NONE) {
+		if (sr == StarReached.LOCKED) {
 			foreach (GameObject goRef in locked) {
 				goRef.SetActive(true);
 			}

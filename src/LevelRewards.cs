@@ -47,7 +47,7 @@ public class LevelRewards : MonoBehaviour {
 	public CodeStage.AntiCheat.ObscuredTypes.ObscuredInt totalExp = 0;
 	
 	public string giveRewards(StarReached newScore, StarReached oldScore){
-		if(newScore >= StarReached.ONE_STAR){
+		if(newScore >= StarReached.ONE){
 			// Random.Range with ints excludes the upper bound, hence +1: with money = 5 this
 			// yields 1 to 5 coins.
 			totalMoney += Random.Range(1,oneStarRewards.money+1);
@@ -56,19 +56,19 @@ public class LevelRewards : MonoBehaviour {
 		}
 		// Tiers stack: a three-star result collects the one-, two- and three-star rewards
 		// together.
-		if(newScore >= StarReached.TWO_STAR){
+		if(newScore >= StarReached.TWO){
 			totalMoney += Random.Range(1,twoStarRewards.money+1);
 			totalpremiumPoints += twoStarRewards.premiumPoints;
 			totalExp += twoStarRewards.exp;
 		}
-		if(newScore >= StarReached.THREE_STAR){
+		if(newScore >= StarReached.THREE){
 			totalMoney += Random.Range(1,threeStarRewards.money+1);
 			totalpremiumPoints += threeStarRewards.premiumPoints;
 			totalExp += threeStarRewards.exp;
 		}
 		// The basic reward is paid only the first time a level is cleared, when the previous best
 		// was below one star.
-		if(oldScore < StarReached.ONE_STAR){
+		if(oldScore < StarReached.ONE){
 			totalMoney += basicRewards.money;
 			totalpremiumPoints += basicRewards.premiumPoints;
 			totalExp +=  basicRewards.exp;

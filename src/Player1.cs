@@ -65,7 +65,6 @@ public static class Player1 {
 		foreach (Character c in chrList) {
 			c.perks.Clear();
 			c.perksAssigned.Clear();
-			c.hiddenPerks.Clear();
 			c.items.Clear();
 			c.itemsAssigned.Clear();
 			c.loadPerks();
@@ -122,6 +121,7 @@ public static class Player1 {
 		list.Add(new Masochist());
 		list.Add(new NoGeishasPerk());
 		list.Add(new ExtraLuckPerk());
+		list.Add(new ReduceOneType());
 		list.Add(new SpawnCoinsPerk());
 		list.Add(new BasicMasteryPerk());
 		return list;
