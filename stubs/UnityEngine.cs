@@ -97,11 +97,13 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T> () where T : Object
 		{
-			foreach (var go in Host.liveObjects ())
-				if (go.activeInHierarchy)
-					foreach (var c in go.components)
-						if (c is T t) return t;
-			return null;
+			return FindObjectsOfType<T> ().FirstOrDefault ();
+		}
+
+		/// <summary>The components of that type on every active object of the scene.</summary>
+		public static T[] FindObjectsOfType<T> () where T : Object
+		{
+			return Host.liveObjects ().Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<T> ()).ToArray ();
 		}
 	}
 
