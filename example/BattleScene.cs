@@ -48,7 +48,6 @@ public static class BattleScene
 		wc.gameType = group;
 		wc.TimeGiven = 90;
 		wc.allowedMoves = 20;
-		wc.scoreOne = 2000; wc.scoreTwo = 4000; wc.scoreThree = 6000;
 		wc.startMessage = "Survive as long as you can~!";
 		wc.timeText = text ("Time", "");
 		wc.movesText = text ("Moves", "");
@@ -92,6 +91,7 @@ public static class BattleScene
 		start.startObj = new GameObject ("Go");
 		start.objectiveText = text ("Objective", "");
 		button ("Start", start.gameObject, "executeClickFromStartButton");
+		button ("GiveUp", null, "executeGiveUpButton").gameObject.AddComponent<LevelButton> ();
 
 		var endObj = new GameObject ("EndGameDisplay");
 		endObj.SetActive (false);
@@ -118,6 +118,11 @@ public static class BattleScene
 		}
 
 		if (survival) {
+			// Survival draws each boss from the first 1, 3, 5, 7, then 8 abilities as the kills grow.
+			boss.abilities = new BossDefinition[8];
+			for (int i = 0; i < 8; i++)
+				boss.abilities[i] = new BossDefinition { canMove = true, canTeleport = i > 5, causesBamboo = true, causesIce = i > 0,
+					causesLock = i > 1, causesMinions = i > 2, causesTrap = i > 3, causesGravity = i > 6, hpMax = 20 };
 			var modeObj = new GameObject ("CustomGameMode");
 			modeObj.SetActive (false);
 			var mode = modeObj.AddComponent<CustomGameMode> ();

@@ -141,7 +141,7 @@ public static class Program
 
 	static char mark (object definition)
 	{
-		if (definition == null) return ' ';
+		if (definition == null) return '-';
 		foreach (var (type, c) in marks)
 			if (type.IsInstanceOfType (definition)) return c;
 		return '?';

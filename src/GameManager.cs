@@ -53,6 +53,8 @@ public class GameManager : MonoBehaviour
 	void Awake ()
 	{
 		JMFUtils.gm = this;
+		// The listeners of the last battle's scripts (survival, tutorial) go with their scene.
+		JMFRelay.dlgOnPlayerMove = JMFRelay.dlgOnBoardStabilize = JMFRelay.dlgOnNoMoreMoves = JMFRelay.dlgOnBossKilled = null;
 		if (pieceManager == null) {
 			pieceManager = new GameObject ("PieceManager");
 			pieceManager.AddComponent<NormalPiece> ();

@@ -88,7 +88,7 @@ public class WinningConditions : MonoBehaviour
 		if (timeText != null) {
 			timeText.text = Mathf.CeilToInt (TimeGiven).ToString ();
 		}
-		if (movesText != null) {
+		if (movesText != null && isMoves ()) {
 			movesText.text = allowedMoves.ToString ();
 		}
 		if (scoreText != null && JMFUtils.gm != null) {

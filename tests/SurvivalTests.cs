@@ -1,0 +1,157 @@
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Survival (CustomGameMode) loaded as the start program loads it.</summary>
+public class SurvivalTests
+{
+	static GameManager gm;
+	static string loaded;
+
+	static void Load (string kind, int difficulty)
+	{
+		Scene.New ();
+		Random.InitState (3);
+		Player1.customGameDifficulty = difficulty;
+		Host.onLoadLevel = n => { loaded = n; if (n == "Survival") BattleScene.Build (kind); };
+		Application.LoadLevel ("Survival");
+		Host.Step ();
+		gm = JMFUtils.gm;
+		Scene.Click ("Start");
+		Host.Run (2f);
+	}
+
+	static void Settle () { for (int i = 0; i < 5000 && !gm.isSettled; i++) Host.Step (); }
+
+	static void Move ()
+	{
+		Settle ();
+		for (int x = 0; x < gm.boardWidth; x++)
+			for (int y = 0; y < gm.boardHeight; y++)
+				foreach (var (dx, dy) in new[] { (1, 0), (0, 1) })
+					if (gm.inBoard (x + dx, y + dy) && gm.swapRequest (x, y, dx, dy)) { Settle (); return; }
+	}
+
+	/// <summary>Colours (x + 2y) % 5 leave no move: the board runs out of moves.</summary>
+	static void NoMoves ()
+	{
+		foreach (Board b in gm.board) b.reset (gm.pieceManager.GetComponent<NormalPiece> (), (b.arrayRef[0] + 2 * b.arrayRef[1]) % 5);
+		gm.notifyBoardHasChanged ();
+		Settle ();
+	}
+
+	static int Lives { get { return int.Parse (T ("Lives")); } }
+
+	static string T (string name) { return GameObject.Find (name).GetComponent<tk2dTextMesh> ().text; }
+
+	static string Toasts () { return string.Join ("\n", Object.FindObjectsOfType<ToastScript> ().Select (t => t.GetComponent<tk2dTextMesh> ().text)); }
+
+	static int Count<T> () { return gm.board.Cast<Board> ().Count (b => b.panel.pnd is T); }
+
+	/// <summary>Runs out of moves until the lives are gone; the dialog's Ok goes back to the menu.</summary>
+	static void GameOver (string message)
+	{
+		for (int lives = Lives; lives > 0; lives--) {
+			NoMoves ();
+			Host.Run (0.3f);
+			Assert.Equal (lives - 1, Lives);
+			Assert.Equal (lives > 1, gm.hasPossibleMove ());
+		}
+		Host.Run (2f);
+		Assert.Equal (message, GameObject.Find ("Accept Dialog(Clone)").GetComponentInChildren<tk2dTextMesh> ().text);
+		Scene.Click ("Ok");
+		Host.Run (0.7f);
+		Assert.Equal ("Menu - Main", loaded);
+	}
+
+	[Fact]
+	public void RescueRunAttacksEveryFewMovesRewardsRescuesGivesAssistsAndEndsOnLives ()
+	{
+		Player1.RankCTreasureHi = Player1.RankBTreasureHi = Player1.RankATreasureHi = 0;
+		Load ("treasure", CustomGameDifficulty.StandardMode);
+		Assert.Equal ("Civilians rescued :", T ("ObjectiveLabel"));
+		int moves = 0;
+		while (Count<OutpostPanel> () == 0 && moves < 11) {
+			Move ();
+			moves++;
+		}
+		Assert.InRange (moves, 8, 10);
+
+		int money = Player1.getMoney ();
+		var civilian = gm.pieceManager.GetComponent<CivilianPiece> ();
+		for (int round = 0; round < 3; round++) {
+			for (int x = 0; x < 8; x++) gm.board[x, 0].reset (civilian, 0);
+			gm.notifyBoardHasChanged ();
+			Settle ();
+		}
+		int rescued = JMFUtils.wc.treasuresCollected;
+		Assert.InRange (rescued, 12, 24);
+		Host.Run (0.2f * rescued);
+		Assert.Equal (rescued.ToString (), T ("ObjectiveCount"));
+		Assert.True (Player1.getMoney () > money);
+		Assert.Equal (rescued, (int) Player1.RankBTreasureHi);
+		Assert.Equal (rescued, ObscuredPrefs.GetInt ("TreasureRankB", 0));
+		Assert.Equal (0, Player1.RankCTreasureHi + Player1.RankATreasureHi);
+
+		int assists = int.Parse (T ("Assists")), score = gm.score;
+		Assert.True (assists > 0);
+		Assert.Equal (Color.green, GameObject.Find ("AssistBg").GetComponent<tk2dSprite> ().color);
+		Scene.Click ("Assist");
+		Settle ();
+		Host.Run (0.2f);
+		Assert.Equal ((assists - 1).ToString (), T ("Assists"));
+		Assert.True (gm.score > score);
+		Assert.Contains ("Assist Call!!", Toasts ());
+
+		GameOver ("You managed to rescue " + rescued + " civilians!");
+	}
+
+	[Fact]
+	public void BossRunCountsKillsPaysLootBringsTheNextBossesAndEndsOnLives ()
+	{
+		Player1.RankABossHi = 0;
+		Load ("boss", CustomGameDifficulty.TurboMode);
+		var bosses = gm.panelManager.GetComponent<BossPanel> ().bosses;
+		Assert.Equal ("Bosses Killed", T ("ObjectiveLabel"));
+		for (int kills = 1; kills <= 2; kills++) {
+			Assert.Single (bosses);
+			int money = Player1.getMoney ();
+			var boss = bosses[0];
+			for (int hits = 0; boss.currentHp > 0; hits++) {
+				Assert.InRange (hits, 0, 40);
+				var m = boss.bpRef.master;
+				gm.hitCell (m.arrayRef[0], m.arrayRef[1], 0);
+				gm.notifyBoardHasChanged ();
+				Host.Step ();
+			}
+			Host.Run (5.2f);
+			Assert.Empty (bosses);
+			Assert.Equal (kills.ToString (), T ("ObjectiveCount"));
+			Assert.Contains ("Kill Loot : " + (Player1.getMoney () - money) + " coins", Toasts ());
+			Assert.Equal (kills, (int) Player1.RankABossHi);
+			Assert.Equal (kills, ObscuredPrefs.GetInt ("BossRankA", 0));
+			for (int moves = 0; bosses.Count == 0; moves++) {
+				Assert.InRange (moves, 0, 14);
+				Move ();
+				Assert.True (gm.isSettled);
+			}
+			Assert.Contains ("BOSS WARNING !!!", Toasts ());
+			Assert.Equal (bosses[0].ability.hpMax + " / " + bosses[0].ability.hpMax, Scene.Text (bosses[0].bossGo));
+		}
+		GameOver ("You managed to kill 2 Bosses!");
+	}
+
+	[Fact]
+	public void ASecondRunIsNotPlayedByTheFirstRunsListeners ()
+	{
+		Load ("treasure", CustomGameDifficulty.CasualMode);
+		NoMoves ();
+		Load ("treasure", CustomGameDifficulty.CasualMode);
+		int lives = Lives;
+		NoMoves ();
+		Host.Run (0.3f);
+		Assert.Equal (lives - 1, Lives);
+		Assert.True (gm.hasPossibleMove ());
+	}
+}
