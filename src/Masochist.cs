@@ -7,6 +7,11 @@ public class Masochist : Perks {
 		title = "Masochist";
 		desc = "Gains 2 coins for every attack recieved by Ninjas and Bosses.";
 	}
+
+	// The cooldown runs on the battle's GameManager and ends with its scene.
+	public override void onGameStart() {
+		coolingDown = false;
+	}
 	
 	/// <summary>
 	/// Only the first attack in each 2-second window pays, so a burst of hits gives 2 coins once.

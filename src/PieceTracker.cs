@@ -24,7 +24,8 @@ public class PieceTracker : MonoBehaviour
 		int x = boardPosition[0];
 		int y = boardPosition[1];
 		if (JMFItem.selected != null && !JMFItem.selected.thisItem.isDirectUsage) {
-			JMFItem.selected.thisItem.execute (x, y);
+			// As ItemUse.clickedThis: no boost before the start or after the end.
+			if (!JMFUtils.gm.isGameOver && JMFUtils.wc.isItemUsable) JMFItem.selected.thisItem.execute (x, y);
 			return;
 		}
 		JMFUtils.gm.collectCoin (x, y);

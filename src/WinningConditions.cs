@@ -124,8 +124,16 @@ public class WinningConditions : MonoBehaviour
 			endGame (true);
 		} else if (isTimed () ? TimeGiven <= 0 : allowedMoves <= 0) {
 			endGame (gameType == WinningGroup.TimedGame || gameType == WinningGroup.MaxMovesGame ?
-				JMFUtils.gm.score >= scoreOne : false);
+				JMFUtils.gm.score >= scoreOne : isBossDying ());
 		}
+	}
+
+	// A boss killed by the last move or second is won: isBossKilled waits out its death routine.
+	bool isBossDying ()
+	{
+		BossPanel bp = JMFUtils.gm.panelManager.GetComponent<BossPanel> ();
+		return (gameType == WinningGroup.bossFightWithMaxTime || gameType == WinningGroup.bossFightWithMaxMoves)
+			&& bp != null && bp.bosses.Count > 0 && bp.bosses.TrueForAll (b => b.isDead);
 	}
 
 	bool isGoalMet ()
