@@ -67,6 +67,8 @@ public static class BattleScene
 		gm.panelManager = panels;
 		gm.audioScript = manager.AddComponent<JMFSoundScript> ();
 		gm.animScript = manager.AddComponent<JMFAnimScript> ();
+		gm.animScript.noMoreMovesBanner = text ("NoMoreMoves", "No more moves!").gameObject;
+		gm.animScript.noMoreMovesBanner.SetActive (false);
 		manager.SetActive (true);
 
 		gm.createBoard ();
