@@ -61,11 +61,6 @@ namespace UnityEngine
 			else Host.Schedule (t, () => Destroy (obj));
 		}
 
-		public static void DestroyImmediate (Object obj)
-		{
-			Destroy (obj);
-		}
-
 		public static void DontDestroyOnLoad (Object target)
 		{
 			var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -93,11 +88,6 @@ namespace UnityEngine
 		public static T Instantiate<T> (T original) where T : Object
 		{
 			return (T)Instantiate ((Object)original);
-		}
-
-		public static T FindObjectOfType<T> () where T : Object
-		{
-			return FindObjectsOfType<T> ().FirstOrDefault ();
 		}
 
 		/// <summary>The components of that type on every active object of the scene.</summary>
@@ -377,16 +367,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		public Coroutine StartCoroutine (string methodName)
-		{
-			return StartCoroutine ((IEnumerator)Messages.Find (GetType (), methodName, 0).Invoke (this, null));
-		}
-
-		public void StopCoroutine (Coroutine routine)
-		{
-			if (routine != null) routine.done = true;
-		}
-
 		public void StopAllCoroutines ()
 		{
 			Host.StopCoroutines (this);
@@ -397,15 +377,6 @@ namespace UnityEngine
 			Host.Schedule (time, () => { if (this) Messages.Send (this, methodName, null); }, this);
 		}
 
-		public void CancelInvoke ()
-		{
-			Host.CancelScheduled (this);
-		}
-
-		public static void print (object message)
-		{
-			Debug.Log (message);
-		}
 	}
 
 	public class YieldInstruction { }
@@ -667,11 +638,6 @@ namespace UnityEngine
 		internal static void Schedule (float delay, Action action, MonoBehaviour owner = null)
 		{
 			scheduled.Add ((time + delay, action, owner));
-		}
-
-		internal static void CancelScheduled (MonoBehaviour owner)
-		{
-			scheduled.RemoveAll (s => ReferenceEquals (s.owner, owner));
 		}
 
 		internal static void StopCoroutines (MonoBehaviour owner)

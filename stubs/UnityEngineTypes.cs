@@ -24,14 +24,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value.x, value.y, value.z); } }
-		public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
-
-		public Vector3 lossyScale {
-			get {
-				var s = parentTransform == null ? Vector3.one : parentTransform.lossyScale;
-				return new Vector3 (s.x * localScale.x, s.y * localScale.y, s.z * localScale.z);
-			}
-		}
 
 		public Transform parent { get { return parentTransform; } set { SetParent (value); } }
 
@@ -91,10 +83,6 @@ namespace UnityEngine
 
 		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
-		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3 (0, -1, 0); } }
-		public static Vector3 left { get { return new Vector3 (-1, 0, 0); } }
-		public static Vector3 right { get { return new Vector3 (1, 0, 0); } }
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -112,7 +100,6 @@ namespace UnityEngine
 			return a + (b - a) * t;
 		}
 
-		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public override bool Equals (object o) { return o is Vector3 v && this == v; }
 		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () << 2 ^ z.GetHashCode () >> 2; }
 		public override string ToString () { return string.Format (CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
@@ -153,13 +140,10 @@ namespace UnityEngine
 
 		public static Color white { get { return new Color (1, 1, 1); } }
 		public static Color grey { get { return new Color (0.5f, 0.5f, 0.5f); } }
-		public static Color gray { get { return grey; } }
 		public static Color red { get { return new Color (1, 0, 0); } }
 		public static Color green { get { return new Color (0, 1, 0); } }
-		public static Color blue { get { return new Color (0, 0, 1); } }
 		public static Color yellow { get { return new Color (1, 0.92f, 0.016f); } }
 		public static Color black { get { return new Color (0, 0, 0); } }
-		public static Color clear { get { return new Color (0, 0, 0, 0); } }
 		public static bool operator == (Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
 		public static bool operator != (Color x, Color y) { return !(x == y); }
 		public override bool Equals (object o) { return o is Color c && this == c; }
@@ -192,14 +176,9 @@ namespace UnityEngine
 		public static float Max (float a, float b) { return Math.Max (a, b); }
 		public static int Min (int a, int b) { return Math.Min (a, b); }
 		public static float Min (float a, float b) { return Math.Min (a, b); }
-		public static float Abs (float f) { return Math.Abs (f); }
-		public static int Abs (int f) { return Math.Abs (f); }
 		public static float Round (float f) { return (float)Math.Round (f, MidpointRounding.ToEven); }
-		public static int RoundToInt (float f) { return (int)Round (f); }
-		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
 		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
 		public static float Clamp (float v, float min, float max) { return Math.Max (min, Math.Min (max, v)); }
-		public static int Clamp (int v, int min, int max) { return Math.Max (min, Math.Min (max, v)); }
 		public static float Clamp01 (float v) { return Clamp (v, 0f, 1f); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
 	}
@@ -213,14 +192,12 @@ namespace UnityEngine
 		public static int Range (int min, int max) { return max <= min ? min : rng.Next (min, max); }
 		/// <summary>The maximum is included.</summary>
 		public static float Range (float min, float max) { return min + (max - min) * (float)(rng.Next (0, 1000001) / 1000000.0); }
-		public static float value { get { return Range (0f, 1f); } }
 	}
 
 	public static class Time
 	{
 		public static float time { get { return Host.time; } }
 		public static float deltaTime { get { return Host.frameTime; } }
-		public static int frameCount { get { return (int)Host.frameCount; } }
 	}
 
 	public static class Debug
@@ -252,12 +229,6 @@ namespace UnityEngine
 			loadedLevelName = name;
 			Host.onLoadLevel?.Invoke (name);
 		}
-
-		public static void Quit ()
-		{
-			PlayerPrefs.Save ();
-			Debug.Log ("Application.Quit");
-		}
 	}
 
 	/// <summary>Values in memory; Save writes them to a file (PLAYERPREFS_FILE, or PlayerPrefs.json here) read back at the next start.</summary>
@@ -281,7 +252,6 @@ namespace UnityEngine
 		public static void Save () { File.WriteAllText (path, JsonSerializer.Serialize (values)); }
 		public static void DeleteAll () { values.Clear (); }
 		public static void DeleteKey (string key) { values.Remove (key); }
-		public static bool HasKey (string key) { return values.ContainsKey (key); }
 
 		public static int GetInt (string key) { return GetInt (key, 0); }
 		public static int GetInt (string key, int defaultValue) { return values.TryGetValue (key, out var v) ? v.GetInt32 () : defaultValue; }
@@ -289,9 +259,6 @@ namespace UnityEngine
 		public static float GetFloat (string key) { return GetFloat (key, 0f); }
 		public static float GetFloat (string key, float defaultValue) { return values.TryGetValue (key, out var v) ? v.GetSingle () : defaultValue; }
 		public static void SetFloat (string key, float value) { values[key] = JsonSerializer.SerializeToElement (value); }
-		public static string GetString (string key) { return GetString (key, ""); }
-		public static string GetString (string key, string defaultValue) { return values.TryGetValue (key, out var v) ? v.GetString () : defaultValue; }
-		public static void SetString (string key, string value) { values[key] = JsonSerializer.SerializeToElement (value); }
 	}
 
 	/// <summary>
@@ -366,12 +333,7 @@ namespace UnityEngine
 		public bool enabled = true;
 	}
 
-	public class MeshRenderer : Renderer { }
-
-	public class Camera : Behaviour
-	{
-		public static Camera main { get { return Object.FindObjectOfType<Camera> (); } }
-	}
+	public class Camera : Behaviour { }
 
 	public class Collider : Component
 	{
@@ -417,7 +379,6 @@ namespace UnityEngine
 		public void Stop () { playedAt = float.NegativeInfinity; }
 		public bool isPlaying { get { return Host.time < playedAt + duration; } }
 		public bool IsAlive (bool withChildren) { return isPlaying; }
-		public bool IsAlive () { return isPlaying; }
 	}
 
 	[AttributeUsage (AttributeTargets.Field | AttributeTargets.Property)]
