@@ -41,16 +41,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			return value.ToString ();
 		}
 
-		public string ToString (string format)
-		{
-			return value.ToString (format);
-		}
-
-		public string ToString (IFormatProvider provider)
-		{
-			return value.ToString (provider);
-		}
-
 		public string ToString (string format, IFormatProvider provider)
 		{
 			return value.ToString (format, provider);

@@ -30,11 +30,6 @@ namespace PathologicalGames
 			}
 		}
 
-		public bool ContainsKey (string poolName)
-		{
-			return pools.ContainsKey (poolName);
-		}
-
 		/// <summary>Runs the delegate when the pool of that name is created, or at once if it exists.</summary>
 		public void AddOnCreatedDelegate (string poolName, OnCreatedDelegate createdDelegate)
 		{
@@ -161,12 +156,6 @@ namespace PathologicalGames
 		{
 			yield return new WaitForSeconds (seconds);
 			if (instance != null && FindSpawned (instance) != null) Despawn (instance);
-		}
-
-		/// <summary>True while the instance is spawned (not despawned) by this pool.</summary>
-		public bool IsSpawned (Transform instance)
-		{
-			return FindSpawned (instance) != null;
 		}
 
 		PrefabPool FindSpawned (Transform instance)
