@@ -92,7 +92,7 @@ public static class BattleScene
 		start.readyObj = new GameObject ("Ready");
 		start.startObj = new GameObject ("Go");
 		start.objectiveText = text ("Objective", "");
-		button ("Start", start.gameObject, "executeClickFromStartButton");
+		button ("Start", start.gameObject, "executeClickFromStartButton", start.gameObject);
 		button ("GiveUp", null, "executeGiveUpButton").gameObject.AddComponent<LevelButton> ();
 
 		var endObj = new GameObject ("EndGameDisplay");

@@ -34,6 +34,7 @@ public static class Program
 				ended = true;
 			}
 		};
+		Host.onQuit = () => ended = true;
 		Application.LoadLevel (battle);
 		settle ();
 		Console.WriteLine ("board: one cell is colour, power, panel; row " + (JMFUtils.gm.boardHeight - 1) + " first");
@@ -96,8 +97,11 @@ public static class Program
 		};
 		Host.OnFrame += look;
 		Host.Run (0.3f);
-		for (int i = 0; i < 5000 && !ended && JMFUtils.gm && !JMFUtils.gm.isSettled; i++) Host.Step ();
-		Host.Run (2f);
+		// An enemy's death (2 s, a boss's 5 s) starts a new refill later: wait until the board stays settled.
+		do {
+			for (int i = 0; i < 5000 && !ended && JMFUtils.gm && !JMFUtils.gm.isSettled; i++) Host.Step ();
+			Host.Run (2f);
+		} while (!ended && JMFUtils.gm && !JMFUtils.gm.isSettled);
 		Host.OnFrame -= look;
 		foreach (var mesh in changed) Console.WriteLine (latest[mesh]);
 	}
@@ -105,7 +109,9 @@ public static class Program
 	static PieceTracker tracker (string[] w)
 	{
 		int x = int.Parse (w[1]), y = int.Parse (w[2]);
-		return UnityEngine.Object.FindObjectsOfType<PieceTracker> ().FirstOrDefault (t => t.boardPosition != null && t.boardPosition[0] == x && t.boardPosition[1] == y);
+		// A minion's face on the cell takes taps but not swipes: the piece's own tracker first.
+		return UnityEngine.Object.FindObjectsOfType<PieceTracker> ().Where (t => t.boardPosition != null && t.boardPosition[0] == x && t.boardPosition[1] == y)
+			.OrderBy (t => !t.canBeDragged).FirstOrDefault ();
 	}
 
 	static void click (string name)

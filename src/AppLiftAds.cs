@@ -66,5 +66,6 @@ public static class AppLiftAds {
 		if (!payedForAds){
 			AppBrain.GetAds().ShowInterstitial(true);//When the player exits we want to show the exit screen.
 		}
+		else Application.Quit();
 	}
 }

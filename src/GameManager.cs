@@ -711,10 +711,10 @@ public class GameManager : MonoBehaviour
 
 	#region Resolving
 
-	/// <summary>Starts a resolve (fall, refill, matches) after a change made from outside; one at a time.</summary>
+	/// <summary>Starts a resolve (fall, refill, matches) after a change made from outside; one at a time, none once the battle is over.</summary>
 	public void notifyBoardHasChanged ()
 	{
-		if (!hasStarted) return;
+		if (!hasStarted || isGameOver) return;
 		if (!inWave) hitThisWave.Clear ();
 		if (resolving) return;
 		resolving = true;
@@ -737,8 +737,8 @@ public class GameManager : MonoBehaviour
 			JMFRelay.onBoardStabilize ();
 			forEachPanel ((pnd, bp) => pnd.onBoardStabilize (bp));
 			if (JMFUtils.wc != null) JMFUtils.wc.onBoardSettled ();
-			// The settle hooks (enemies, skills) may have changed the board.
-			if (needsFill () || hasMatches ()) continue;
+			// The settle hooks (enemies, skills) may have changed the board; once the battle is over nothing more counts.
+			if (!isGameOver && (needsFill () || hasMatches ())) continue;
 			break;
 		}
 		resolving = false;

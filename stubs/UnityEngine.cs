@@ -584,6 +584,8 @@ namespace UnityEngine
 		public static readonly HashSet<KeyCode> heldKeys = new HashSet<KeyCode> ();
 		/// <summary>Told of each Application.LoadLevel after the old scene is gone; builds the new one.</summary>
 		public static Action<string> onLoadLevel;
+		/// <summary>Told of Application.Quit.</summary>
+		public static Action onQuit;
 		public static event Action<float> OnFrame;
 
 		internal static readonly List<GameObject> objects = new List<GameObject> ();

@@ -229,6 +229,13 @@ namespace UnityEngine
 			loadedLevelName = name;
 			Host.onLoadLevel?.Invoke (name);
 		}
+
+		/// <summary>Logs "application: quit" and tells the host, which ends the program.</summary>
+		public static void Quit ()
+		{
+			Debug.Log ("application: quit");
+			Host.onQuit?.Invoke ();
+		}
 	}
 
 	/// <summary>Values in memory; Save writes them to a file (PLAYERPREFS_FILE, or PlayerPrefs.json here) read back at the next start.</summary>

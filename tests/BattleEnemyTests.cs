@@ -99,5 +99,10 @@ public class BattleEnemyTests : IDisposable
 		Settle ();
 		Assert.True (gm.isGameOver);
 		Assert.Equal (killed, Text ("EndMessage").StartsWith ("You won"));
+		// The dying boss leaves the board after the end, with a match standing: nothing that follows counts.
+		int score = gm.score;
+		for (int x = 0; x < 3; x++) gm.board[x, 0].piece.slotNum = 0;
+		Host.Run (10f);
+		Assert.Equal ((score, score.ToString ("#,###0")), (gm.score, Text ("Score")));
 	}
 }

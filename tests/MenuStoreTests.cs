@@ -126,7 +126,17 @@ public class MenuStoreTests : IDisposable
 		Host.Run (0.5f);
 		Assert.True (box && box == Utils.confirmDialogBox);
 		Host.heldKeys.Clear ();
-		Assert.Contains ("ad: interstitial (exit)", Lines (() => Answer ("Yes")));
+		var unpaid = Lines (() => Answer ("Yes"));
+		Assert.Contains ("ad: interstitial (exit)", unpaid);
+		Assert.DoesNotContain ("application: quit", unpaid);
 		Assert.Null (Box ());
+		// A player who paid gets no exit ad: Yes quits.
+		Paid (true);
+		Host.heldKeys.Add (KeyCode.Escape);
+		Host.Step ();
+		Host.heldKeys.Clear ();
+		var quit = Lines (() => Answer ("Yes"));
+		Assert.Contains ("application: quit", quit);
+		Assert.DoesNotContain ("ad: interstitial (exit)", quit);
 	}
 }
