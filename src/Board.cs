@@ -57,7 +57,7 @@ public class Board
 		piece.init ();
 	}
 
-	/// <summary>Replaces the piece; a cell that holds no piece is left alone.</summary>
+	/// <summary>Replaces the piece; a cell that takes no piece is left alone.</summary>
 	public void reset (PieceDefinition pd, int slotNum)
 	{
 		if (panel.pnd == null || !panel.pnd.isFillable (panel)) return;
@@ -80,7 +80,7 @@ public class Board
 		p.destroyObject ();
 	}
 
-	internal void setPiece (GamePiece p)
+	public void setPiece (GamePiece p)
 	{
 		piece = p;
 		p.master = this;

@@ -20,8 +20,8 @@ public class ChapterConfig : MonoBehaviour {
 	}
 
 	private void loadProgress() {
-		// Chapter unlocking follows the star progress of lb's single scene. Any star on it unlocks
-		// the chapter.
+		// Chapter unlocking follows the star progress of lb's single scene. The chapter opens once
+		// that scene is reached.
 		int starReach = LevelManager.getStarProgress(lb.singleSceneName);
 		sr = (StarReached)starReach;
 		if (sr == StarReached.LOCKED && LevelProgressOverride) {

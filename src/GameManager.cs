@@ -39,7 +39,7 @@ public class GameManager : MonoBehaviour
 	/// <summary>Civilians that have come onto the board this battle.</summary>
 	[HideInInspector] public int civiliansSpawned;
 
-	internal bool hasStarted;
+	[HideInInspector] public bool hasStarted;
 	bool resolving;
 	bool inWave;
 	Board swapFrom, swapTo;
@@ -102,7 +102,10 @@ public class GameManager : MonoBehaviour
 		if (allowReset && !hasPossibleMove ()) rerollColours ();
 		hasStarted = true;
 		JMFRelay.onGameStart ();
-		forEachPanel ((pnd, bp) => pnd.onGameStart (bp.master));
+		List<PanelDefinition> kinds;
+		List<BoardPanel> panels = panelsNow (out kinds);
+		for (int i = 0; i < panels.Count; i++)
+			if (kinds[i] != null) kinds[i].onGameStart (panels[i].master);
 	}
 
 	/// <summary>
@@ -164,7 +167,10 @@ public class GameManager : MonoBehaviour
 		swapHorizontal = dx != 0;
 		wc.onPlayerMove ();
 		JMFRelay.onPlayerMove ();
-		forEachPanel ((pnd, bp) => pnd.onPlayerMove (bp));
+		List<PanelDefinition> kinds;
+		List<BoardPanel> panels = panelsNow (out kinds);
+		for (int i = 0; i < panels.Count; i++)
+			if (kinds[i] != null) kinds[i].onPlayerMove (panels[i]);
 		if (yingYang) fireYingYang (a, b);
 		notifyBoardHasChanged ();
 		return true;
@@ -562,10 +568,14 @@ public class GameManager : MonoBehaviour
 		int gx, gy;
 		along (out gx, out gy);
 		List<Board> cells = new List<Board> ();
-		for (int x = 0; x < boardWidth; x++)
-			for (int y = 0; y < boardHeight; y++)
-				cells.Add (board[x, y]);
-		cells.Sort ((a, b) => (b.arrayRef[0] * gx + b.arrayRef[1] * gy).CompareTo (a.arrayRef[0] * gx + a.arrayRef[1] * gy));
+		// Row by row (column by column when gravity is sideways), from the end gravity pulls toward.
+		bool sideways = gx != 0;
+		int lines = sideways ? boardWidth : boardHeight;
+		for (int i = 0; i < lines; i++) {
+			int along = gx + gy > 0 ? lines - 1 - i : i;
+			for (int j = 0; j < (sideways ? boardHeight : boardWidth); j++)
+				cells.Add (sideways ? board[along, j] : board[j, along]);
+		}
 		return cells;
 	}
 
@@ -735,7 +745,10 @@ public class GameManager : MonoBehaviour
 			JMFRelay.onComboEnd ();
 			currentCombo = 0;
 			JMFRelay.onBoardStabilize ();
-			forEachPanel ((pnd, bp) => pnd.onBoardStabilize (bp));
+			List<PanelDefinition> kinds;
+			List<BoardPanel> panels = panelsNow (out kinds);
+			for (int i = 0; i < panels.Count; i++)
+				if (kinds[i] != null) kinds[i].onBoardStabilize (panels[i]);
 			if (JMFUtils.wc != null) JMFUtils.wc.onBoardSettled ();
 			// The settle hooks (enemies, skills) may have changed the board; once the battle is over nothing more counts.
 			if (!isGameOver && (needsFill () || hasMatches ())) continue;
@@ -761,19 +774,18 @@ public class GameManager : MonoBehaviour
 		isCheckingPossibleMoves = false;
 	}
 
-	/// <summary>Runs a panel hook once per cell, on the cells and kinds as they are before the first call.</summary>
-	void forEachPanel (System.Action<PanelDefinition, BoardPanel> hook)
+	/// <summary>The cells' panels and (in kinds) their kinds as they are now: a panel hook runs once per cell on these.</summary>
+	List<BoardPanel> panelsNow (out List<PanelDefinition> kinds)
 	{
 		List<BoardPanel> panels = new List<BoardPanel> ();
-		List<PanelDefinition> kinds = new List<PanelDefinition> ();
+		kinds = new List<PanelDefinition> ();
 		for (int x = 0; x < boardWidth; x++) {
 			for (int y = 0; y < boardHeight; y++) {
 				panels.Add (board[x, y].panel);
 				kinds.Add (board[x, y].panel.pnd);
 			}
 		}
-		for (int i = 0; i < panels.Count; i++)
-			if (kinds[i] != null) hook (kinds[i], panels[i]);
+		return panels;
 	}
 
 	#endregion

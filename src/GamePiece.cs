@@ -54,14 +54,14 @@ public class GamePiece
 		if (JMFUtils.gm != null) JMFUtils.gm.notifyBoardHasChanged ();
 	}
 
-	internal void place ()
+	public void place ()
 	{
 		if (thisPiece == null || master == null) return;
 		thisPiece.transform.position = master.position;
 		tracker.boardPosition = master.arrayRef;
 	}
 
-	internal void destroyObject ()
+	public void destroyObject ()
 	{
 		if (thisPiece != null) Object.Destroy (thisPiece);
 		thisPiece = null;

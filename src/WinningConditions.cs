@@ -132,8 +132,16 @@ public class WinningConditions : MonoBehaviour
 	bool isBossDying ()
 	{
 		BossPanel bp = JMFUtils.gm.panelManager.GetComponent<BossPanel> ();
-		return (gameType == WinningGroup.bossFightWithMaxTime || gameType == WinningGroup.bossFightWithMaxMoves)
-			&& bp != null && bp.bosses.Count > 0 && bp.bosses.TrueForAll (b => b.isDead);
+		if ((gameType != WinningGroup.bossFightWithMaxTime && gameType != WinningGroup.bossFightWithMaxMoves)
+			|| bp == null || bp.bosses.Count == 0) {
+			return false;
+		}
+		foreach (Boss boss in bp.bosses) {
+			if (!boss.isDead) {
+				return false;
+			}
+		}
+		return true;
 	}
 
 	bool isGoalMet ()
