@@ -12,9 +12,9 @@ public class GameManager : MonoBehaviour
 	public int boardHeight = 8;
 	/// <summary>Cell size in world units.</summary>
 	public float size = 1f;
-	/// <summary>One component per piece definition (made in Awake when none is set).</summary>
+	/// <summary>One component per piece definition; the scene sets it.</summary>
 	public GameObject pieceManager;
-	/// <summary>One component per panel definition (made in Awake when none is set).</summary>
+	/// <summary>One component per panel definition; the scene sets it.</summary>
 	public GameObject panelManager;
 	/// <summary>[0] is the normal piece (filled in Start when empty).</summary>
 	public PieceDefinition[] pieceTypes;
@@ -55,33 +55,6 @@ public class GameManager : MonoBehaviour
 		JMFUtils.gm = this;
 		// The listeners of the last battle's scripts (survival, tutorial) go with their scene.
 		JMFRelay.dlgOnPlayerMove = JMFRelay.dlgOnBoardStabilize = JMFRelay.dlgOnNoMoreMoves = JMFRelay.dlgOnBossKilled = null;
-		if (pieceManager == null) {
-			pieceManager = new GameObject ("PieceManager");
-			pieceManager.AddComponent<NormalPiece> ();
-			pieceManager.AddComponent<HorizontalPiece> ();
-			pieceManager.AddComponent<VerticalPiece> ();
-			pieceManager.AddComponent<BombPiece> ();
-			pieceManager.AddComponent<SpecialFive> ();
-			pieceManager.AddComponent<SpecialSix> ();
-			pieceManager.AddComponent<CoinPiece> ();
-			pieceManager.AddComponent<WandererPiece> ();
-			pieceManager.AddComponent<CivilianPiece> ();
-		}
-		if (panelManager == null) {
-			panelManager = new GameObject ("PanelManager");
-			panelManager.AddComponent<BasicPanel> ();
-			panelManager.AddComponent<RockPanel> ();
-			panelManager.AddComponent<FrostPanel> ();
-			panelManager.AddComponent<LockedPanel> ();
-			panelManager.AddComponent<TrapPanel> ();
-			panelManager.AddComponent<TreasureGoalPanel> ();
-			panelManager.AddComponent<ShadedPanel> ();
-			panelManager.AddComponent<SpawnPanel> ();
-		}
-		if (audioScript == null) audioScript = GetComponent<JMFSoundScript> ();
-		if (audioScript == null) audioScript = gameObject.AddComponent<JMFSoundScript> ();
-		if (animScript == null) animScript = GetComponent<JMFAnimScript> ();
-		if (animScript == null) animScript = gameObject.AddComponent<JMFAnimScript> ();
 	}
 
 	void Start ()

@@ -11,8 +11,6 @@ public class BattleBoostTests : IDisposable
 
 	static string Slot (int n) { return GameObject.Find ("Item" + n).GetComponentInChildren<tk2dTextMesh> ().text; }
 
-	static void Tap (int x, int y) { gm.board[x, y].piece.thisPiece.GetComponent<PieceTracker> ().tap (); }
-
 	static int Cleared () { return Count (b => !b.isFilled); }
 
 	[Fact]

@@ -8,8 +8,6 @@ public class BattleEnemyTests : IDisposable
 {
 	public void Dispose () { Restore (); }
 
-	static void Tap (int x, int y) { gm.board[x, y].piece.thisPiece.GetComponent<PieceTracker> ().tap (); }
-
 	static int Obstacles () { return Panels<RockPanel> () + Panels<FrostPanel> () + Panels<LockedPanel> () + Panels<TrapPanel> (); }
 
 	[Fact]
@@ -77,7 +75,8 @@ public class BattleEnemyTests : IDisposable
 			Load ("bossFightWithMaxMoves");
 			Begin ();
 			int money = Player1.getMoney ();
-			while (Player1.getMoney () == money) Move ();
+			for (int moves = 0; moves < 15 && Player1.getMoney () == money; moves++) Move ();
+			Assert.True (Player1.getMoney () > money);
 		}
 	}
 

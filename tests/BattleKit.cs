@@ -82,18 +82,25 @@ static class Battle
 		for (int i = 0; i < 5000 && !gm.isSettled; i++) Host.Step ();
 	}
 
-	/// <summary>Makes the first swipe that is a move, then lets the board settle.</summary>
-	public static void Move ()
+	/// <summary>Makes the first swipe that is a move, without waiting for the board.</summary>
+	public static void Swipe ()
 	{
 		for (int x = 0; x < gm.boardWidth; x++)
 			for (int y = 0; y < gm.boardHeight; y++)
 				foreach (var (dx, dy) in new[] { (1, 0), (0, 1) })
-					if (gm.inBoard (x + dx, y + dy) && gm.swapRequest (x, y, dx, dy)) {
-						Settle ();
-						return;
-					}
+					if (gm.inBoard (x + dx, y + dy) && gm.swapRequest (x, y, dx, dy)) return;
 		throw new InvalidOperationException ("no move");
 	}
+
+	/// <summary>Lets the board settle, makes the first swipe that is a move, then lets it settle again.</summary>
+	public static void Move ()
+	{
+		Settle ();
+		Swipe ();
+		Settle ();
+	}
+
+	public static void Tap (int x, int y) { gm.board[x, y].piece.thisPiece.GetComponent<PieceTracker> ().tap (); }
 
 	public static int Count (Func<Board, bool> what) { return gm.board.Cast<Board> ().Count (what); }
 

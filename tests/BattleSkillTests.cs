@@ -7,16 +7,6 @@ public class BattleSkillTests : IDisposable
 {
 	public void Dispose () { Restore (); }
 
-	/// <summary>Swipes the first swap that is a move without waiting for the board.</summary>
-	static void Swipe ()
-	{
-		for (int x = 0; x < 8; x++)
-			for (int y = 0; y < 8; y++)
-				foreach (var (dx, dy) in new[] { (1, 0), (0, 1) })
-					if (gm.inBoard (x + dx, y + dy) && gm.swapRequest (x, y, dx, dy)) return;
-		throw new InvalidOperationException ("no move");
-	}
-
 	// Seishin Ninja's hidden Seishin Element takes one more colour away; Tobu Ninja's places ten more powers.
 	[Theory]
 	[InlineData (3, 4, 5)]
@@ -94,7 +84,7 @@ public class BattleSkillTests : IDisposable
 		Assert.False (JMFUtils.cgm);
 		Begin ();
 		Scene.Click ("Item1");
-		gm.board[4, 4].piece.thisPiece.GetComponent<PieceTracker> ().tap ();
+		Tap (4, 4);
 		Assert.Equal (10 + 3 * 4, gm.score);
 	}
 

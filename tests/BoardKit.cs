@@ -1,21 +1,18 @@
 using System.Text;
 using UnityEngine;
+using static Battle;
 
-/// <summary>A started board whose colours are set by the test.</summary>
+/// <summary>A started board of the battle scene (Battle's gm and wc) whose colours are set by the test.</summary>
 static class BoardKit
 {
-	public static GameManager gm;
-	public static WinningConditions wc;
-
-	/// <summary>A started w x h board of 6 colours, painted with Paint; swaps allowed.</summary>
+	/// <summary>The battle scene's board at w x h and that many colours, started and painted with Paint; swaps allowed.</summary>
 	public static void Start (int w = 6, int h = 6, int colours = 6)
 	{
 		Scene.New ();
 		Random.InitState (5);
 		JMFItem.selected = null;
-		JMFRelay.dlgOnPlayerMove = JMFRelay.dlgOnBoardStabilize = JMFRelay.dlgOnNoMoreMoves = null;
-		wc = Scene.Add<WinningConditions> ("Conditions");
-		gm = Scene.Add<GameManager> ("Board");
+		gm = BattleScene.Build ("MaxMovesGame");
+		wc = JMFUtils.wc;
 		gm.boardWidth = w;
 		gm.boardHeight = h;
 		gm.NumOfActiveType = colours;
@@ -33,7 +30,7 @@ static class BoardKit
 				Set (x, y, (x + 2 * y) % 5);
 	}
 
-	public static void Set (int x, int y, int c) { gm.board[x, y].reset (Piece<NormalPiece> (), c); }
+	public static void Set (int x, int y, int c) { gm.board[x, y].reset (Def<NormalPiece> (), c); }
 
 	/// <summary>Gives the cells (x, y pairs) colour 5, which Paint never uses.</summary>
 	public static void Mark (params int[] xy)
@@ -41,16 +38,7 @@ static class BoardKit
 		for (int i = 0; i < xy.Length; i += 2) Set (xy[i], xy[i + 1], 5);
 	}
 
-	public static T Piece<T> () where T : PieceDefinition { return gm.pieceManager.GetComponent<T> (); }
-
-	public static T Panel<T> () where T : PanelDefinition { return gm.panelManager.GetComponent<T> (); }
-
 	public static Board At (int x, int y) { return gm.board[x, y]; }
-
-	public static void Settle ()
-	{
-		while (!gm.isSettled) Host.Step ();
-	}
 
 	/// <summary>The board top row first: 'o' a piece, '.' no piece.</summary>
 	public static string Holes (System.Func<int, int, bool> empty = null)
@@ -64,9 +52,5 @@ static class BoardKit
 		return sb.ToString ();
 	}
 
-	public static bool Full ()
-	{
-		foreach (Board b in gm.board) if (b.replacementNeeded ()) return false;
-		return true;
-	}
+	public static bool Full () { return Count (b => b.replacementNeeded ()) == 0; }
 }

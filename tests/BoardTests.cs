@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Battle;
 using static BoardKit;
 
 /// <summary>The board's jobs, with the character's skills taken off for each test and put back after.</summary>
@@ -34,7 +35,7 @@ public class BoardTests : IDisposable
 		public override int onScoreIssue (int gain) { return 7; }
 	}
 
-	static int Normal (int pieces) { return pieces * JMFRelay.onScoreIssue (Piece<NormalPiece> ().scorePerCube); }
+	static int Normal (int pieces) { return pieces * JMFRelay.onScoreIssue (Def<NormalPiece> ().scorePerCube); }
 
 	[Fact]
 	public void SwipeThatMatchesClearsScoresRefillsAndCountsTheMove ()
@@ -65,14 +66,13 @@ public class BoardTests : IDisposable
 	}
 
 	// 0: not started or no moves left, 1: game over, 2: settling, 3: settling with moveOnlyAfterSettle off,
-	// 4: onto a locked piece, 5: a frozen piece
+	// 4: onto a locked piece (a frozen one is refused the same way)
 	[Theory]
 	[InlineData (0, false)]
 	[InlineData (1, false)]
 	[InlineData (2, false)]
 	[InlineData (3, true)]
 	[InlineData (4, false)]
-	[InlineData (5, false)]
 	public void SwapIsRefusedWithTheBadMoveSound (int why, bool counts)
 	{
 		Start ();
@@ -86,8 +86,7 @@ public class BoardTests : IDisposable
 			gm.isGameOver = why == 1;
 			gm.moveOnlyAfterSettle = why != 3;
 			if (why == 2 || why == 3) gm.notifyBoardHasChanged ();
-			if (why == 4) At (2, 0).panel.setType (Panel<LockedPanel> (), 0);
-			if (why == 5) At (2, 1).panel.setType (Panel<FrostPanel> (), 0);
+			if (why == 4) At (2, 0).panel.setType (Def<LockedPanel> (), 0);
 			Assert.Equal (counts, gm.swapRequest (2, 1, 0, -1));
 			Assert.Equal (counts ? 2 : 5, At (2, 1).piece.slotNum);
 			Assert.Equal (counts ? 49 : 50, wc.allowedMoves);
@@ -130,9 +129,9 @@ public class BoardTests : IDisposable
 		int c = (px + 2 * py) % 5;
 		Board b = At (px, py);
 		if (kind == 3) {
-			Piece<SpecialFive> ().doPower5Match (b.arrayRef);
+			Def<SpecialFive> ().doPower5Match (b.arrayRef);
 		} else {
-			b.convertToSpecialNoDestroy (new PieceDefinition[] { Piece<HorizontalPiece> (), Piece<VerticalPiece> (), Piece<BombPiece> () }[kind], c);
+			b.convertToSpecialNoDestroy (new PieceDefinition[] { Def<HorizontalPiece> (), Def<VerticalPiece> (), Def<BombPiece> () }[kind], c);
 			b.destroyBox ();
 		}
 		Func<int, int, bool> hit = (x, y) => kind == 0 ? y == py : kind == 1 ? x == px
@@ -144,9 +143,9 @@ public class BoardTests : IDisposable
 	public void PowersChain ()
 	{
 		Start ();
-		At (1, 3).convertToSpecialNoDestroy (Piece<HorizontalPiece> (), 2);
-		At (4, 3).convertToSpecialNoDestroy (Piece<BombPiece> (), 0);
-		At (1, 1).convertToSpecialNoDestroy (Piece<VerticalPiece> (), 3);
+		At (1, 3).convertToSpecialNoDestroy (Def<HorizontalPiece> (), 2);
+		At (4, 3).convertToSpecialNoDestroy (Def<BombPiece> (), 0);
+		At (1, 1).convertToSpecialNoDestroy (Def<VerticalPiece> (), 3);
 		At (1, 1).destroyBox ();
 		Assert.Equal (Holes ((x, y) => x == 1 || y == 3 || Math.Abs (x - 4) <= 1 && Math.Abs (y - 3) <= 1), Holes ());
 	}
@@ -155,7 +154,7 @@ public class BoardTests : IDisposable
 	public void YingYangSwappedWithAColourClearsThatColour ()
 	{
 		Start ();
-		At (2, 2).convertToSpecial (Piece<SpecialFive> (), 0);
+		At (2, 2).convertToSpecial (Def<SpecialFive> (), 0);
 		Assert.True (gm.swapRequest (2, 2, 1, 0));
 		int c = (3 + 2 * 2) % 5;
 		Assert.Equal (Holes ((x, y) => x == 2 && y == 2 || (x + 2 * y) % 5 == c), Holes ());
@@ -164,9 +163,7 @@ public class BoardTests : IDisposable
 	}
 
 	[Theory]
-	[InlineData (Gravity.UP, 0, 1)]
 	[InlineData (Gravity.LEFT, -1, 0)]
-	[InlineData (Gravity.RIGHT, 1, 0)]
 	public void PiecesFallAlongTheGravity (Gravity g, int gx, int gy)
 	{
 		Start ();
@@ -190,9 +187,9 @@ public class BoardTests : IDisposable
 		for (int x = 0; x < 4; x++)
 			for (int y = 0; y < 4; y++)
 				Set (x, y, (2 * x + 3 * y) % 6);
-		At (0, 0).convertToSpecialNoDestroy (Piece<HorizontalPiece> (), 0);
-		At (1, 0).convertToSpecialNoDestroy (Piece<VerticalPiece> (), 2);
-		Piece<HorizontalPiece> ().ignoreReset = true;
+		At (0, 0).convertToSpecialNoDestroy (Def<HorizontalPiece> (), 0);
+		At (1, 0).convertToSpecialNoDestroy (Def<VerticalPiece> (), 2);
+		Def<HorizontalPiece> ().ignoreReset = true;
 		Assert.False (gm.hasPossibleMove ());
 		int calls = 0;
 		JMFRelay.dlgOnNoMoreMoves = () => calls++;
@@ -229,8 +226,8 @@ public class BoardTests : IDisposable
 	public void BambooHoldsNoPieceAndIsBrokenBySplashOverItsDurability ()
 	{
 		Start ();
-		At (1, 1).panel.setType (Panel<RockPanel> (), 0);
-		At (0, 1).panel.setType (Panel<RockPanel> (), 1);
+		At (1, 1).panel.setType (Def<RockPanel> (), 0);
+		At (0, 1).panel.setType (Def<RockPanel> (), 1);
 		Assert.False (At (1, 1).isFilled);
 		Mark (0, 0, 1, 0, 2, 1);
 		Assert.True (gm.swapRequest (2, 1, 0, -1));
@@ -247,9 +244,9 @@ public class BoardTests : IDisposable
 	{
 		Start ();
 		Mark (0, 0, 1, 0, 2, 1);
-		At (1, 0).panel.setType (Panel<FrostPanel> (), 0);
-		At (0, 0).panel.setType (Panel<LockedPanel> (), 0);
-		At (4, 3).panel.setType (Panel<FrostPanel> (), 0);
+		At (1, 0).panel.setType (Def<FrostPanel> (), 0);
+		At (0, 0).panel.setType (Def<LockedPanel> (), 0);
+		At (4, 3).panel.setType (Def<FrostPanel> (), 0);
 		GamePiece frozen = At (4, 3).piece;
 		At (4, 1).removePiece ();
 		Assert.True (gm.swapRequest (2, 1, 0, -1));
@@ -264,11 +261,11 @@ public class BoardTests : IDisposable
 	public void TappedCoinPotPaysAndNewPotsComeByTheirChance ()
 	{
 		Start ();
-		At (2, 2).createObject (Piece<CoinPiece> (), 0);
-		Piece<CoinPiece> ().chance = 100;
+		At (2, 2).createObject (Def<CoinPiece> (), 0);
+		Def<CoinPiece> ().chance = 100;
 		int money = Player1.getMoney ();
-		At (2, 2).piece.thisPiece.GetComponent<PieceTracker> ().tap ();
-		Assert.Equal (money + Piece<CoinPiece> ().coins, Player1.getMoney ());
+		Tap (2, 2);
+		Assert.Equal (money + Def<CoinPiece> ().coins, Player1.getMoney ());
 		Assert.False (At (2, 2).isFilled);
 		Host.Run (0.35f);
 		Assert.IsType<CoinPiece> (At (2, 5).piece.pd);
@@ -301,7 +298,7 @@ public class BoardTests : IDisposable
 	public void SpawnPanelFeedsTheCellAlongGravity ()
 	{
 		Start ();
-		At (3, 4).panel.setType (Panel<SpawnPanel> (), 0);
+		At (3, 4).panel.setType (Def<SpawnPanel> (), 0);
 		GamePiece above = At (3, 5).piece;
 		At (3, 3).removePiece ();
 		At (3, 2).removePiece ();

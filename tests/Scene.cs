@@ -8,10 +8,13 @@ using UnityEngine;
 /// <summary>A fresh, empty scene for each test, with the camera the toasts anchor to.</summary>
 static class Scene
 {
+	/// <summary>The run's prefs go to a temp file of their own, removed when the run ends.</summary>
 	[ModuleInitializer]
 	internal static void UseOwnPrefsFile ()
 	{
-		Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", Path.Combine (Path.GetTempPath (), "prefs-" + Guid.NewGuid () + ".json"));
+		string file = Path.Combine (Path.GetTempPath (), "prefs-" + Guid.NewGuid () + ".json");
+		Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", file);
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => File.Delete (file);
 	}
 
 	public static void New ()

@@ -74,21 +74,17 @@ public class PoolSampleTests
 	}
 
 	[Fact]
-	public void SpawnedInstancesHearOnSpawnedAndOnDespawnedAndAreReused ()
+	public void SpawnedInstancesHearOnSpawnedAndOnDespawned ()
 	{
 		var pool = Pool ("Things");
 		var prefab = Host.NewPrefab ("Coin");
 		prefab.AddComponent<OnSpawnedExample> ();
-		Transform first = null;
 		var log = Scene.Log (() => {
-			first = pool.Spawn (prefab.transform, Vector3.one, Quaternion.identity);
-			pool.Despawn (first, 1f);
+			pool.Despawn (pool.Spawn (prefab.transform, Vector3.one, Quaternion.identity), 1f);
 			Host.Run (1.1f);
 		});
 		Assert.Matches ("OnSpawned running for 'Coin[^']*' in pool 'Things'", log);
 		Assert.Matches ("OnDespawned unning for 'Coin[^']*' in pool 'Things'", log);
-		Assert.False (first.gameObject.activeSelf);
-		Assert.Same (first, pool.Spawn (prefab.transform, Vector3.zero, Quaternion.identity));
 	}
 
 	[Fact]

@@ -1,12 +1,11 @@
-using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
+using static Battle;
 
 /// <summary>Survival (CustomGameMode) loaded as the start program loads it.</summary>
 public class SurvivalTests
 {
-	static GameManager gm;
 	static string loaded;
 
 	static void Load (string kind, int difficulty)
@@ -22,32 +21,15 @@ public class SurvivalTests
 		Host.Run (2f);
 	}
 
-	static void Settle () { for (int i = 0; i < 5000 && !gm.isSettled; i++) Host.Step (); }
-
-	static void Move ()
-	{
-		Settle ();
-		for (int x = 0; x < gm.boardWidth; x++)
-			for (int y = 0; y < gm.boardHeight; y++)
-				foreach (var (dx, dy) in new[] { (1, 0), (0, 1) })
-					if (gm.inBoard (x + dx, y + dy) && gm.swapRequest (x, y, dx, dy)) { Settle (); return; }
-	}
-
 	/// <summary>Colours (x + 2y) % 5 leave no move: the board runs out of moves.</summary>
 	static void NoMoves ()
 	{
-		foreach (Board b in gm.board) b.reset (gm.pieceManager.GetComponent<NormalPiece> (), (b.arrayRef[0] + 2 * b.arrayRef[1]) % 5);
+		foreach (Board b in gm.board) b.reset (Def<NormalPiece> (), (b.arrayRef[0] + 2 * b.arrayRef[1]) % 5);
 		gm.notifyBoardHasChanged ();
 		Settle ();
 	}
 
-	static int Lives { get { return int.Parse (T ("Lives")); } }
-
-	static string T (string name) { return GameObject.Find (name).GetComponent<tk2dTextMesh> ().text; }
-
-	static string Toasts () { return string.Join ("\n", Object.FindObjectsOfType<ToastScript> ().Select (t => t.GetComponent<tk2dTextMesh> ().text)); }
-
-	static int Count<T> () { return gm.board.Cast<Board> ().Count (b => b.panel.pnd is T); }
+	static int Lives { get { return int.Parse (Text ("Lives")); } }
 
 	/// <summary>Runs out of moves until the lives are gone; the dialog's Ok goes back to the menu.</summary>
 	static void GameOver (string message)
@@ -70,16 +52,16 @@ public class SurvivalTests
 	{
 		Player1.RankCTreasureHi = Player1.RankBTreasureHi = Player1.RankATreasureHi = 0;
 		Load ("treasure", CustomGameDifficulty.StandardMode);
-		Assert.Equal ("Civilians rescued :", T ("ObjectiveLabel"));
+		Assert.Equal ("Civilians rescued :", Text ("ObjectiveLabel"));
 		int moves = 0;
-		while (Count<OutpostPanel> () == 0 && moves < 11) {
+		while (Panels<OutpostPanel> () == 0 && moves < 11) {
 			Move ();
 			moves++;
 		}
 		Assert.InRange (moves, 8, 10);
 
 		int money = Player1.getMoney ();
-		var civilian = gm.pieceManager.GetComponent<CivilianPiece> ();
+		var civilian = Def<CivilianPiece> ();
 		for (int round = 0; round < 3; round++) {
 			for (int x = 0; x < 8; x++) gm.board[x, 0].reset (civilian, 0);
 			gm.notifyBoardHasChanged ();
@@ -88,19 +70,19 @@ public class SurvivalTests
 		int rescued = JMFUtils.wc.treasuresCollected;
 		Assert.InRange (rescued, 12, 24);
 		Host.Run (0.2f * rescued);
-		Assert.Equal (rescued.ToString (), T ("ObjectiveCount"));
+		Assert.Equal (rescued.ToString (), Text ("ObjectiveCount"));
 		Assert.True (Player1.getMoney () > money);
 		Assert.Equal (rescued, (int) Player1.RankBTreasureHi);
 		Assert.Equal (rescued, ObscuredPrefs.GetInt ("TreasureRankB", 0));
 		Assert.Equal (0, Player1.RankCTreasureHi + Player1.RankATreasureHi);
 
-		int assists = int.Parse (T ("Assists")), score = gm.score;
+		int assists = int.Parse (Text ("Assists")), score = gm.score;
 		Assert.True (assists > 0);
 		Assert.Equal (Color.green, GameObject.Find ("AssistBg").GetComponent<tk2dSprite> ().color);
 		Scene.Click ("Assist");
 		Settle ();
 		Host.Run (0.2f);
-		Assert.Equal ((assists - 1).ToString (), T ("Assists"));
+		Assert.Equal ((assists - 1).ToString (), Text ("Assists"));
 		Assert.True (gm.score > score);
 		Assert.Contains ("Assist Call!!", Toasts ());
 
@@ -112,8 +94,8 @@ public class SurvivalTests
 	{
 		Player1.RankABossHi = 0;
 		Load ("boss", CustomGameDifficulty.TurboMode);
-		var bosses = gm.panelManager.GetComponent<BossPanel> ().bosses;
-		Assert.Equal ("Bosses Killed", T ("ObjectiveLabel"));
+		var bosses = Def<BossPanel> ().bosses;
+		Assert.Equal ("Bosses Killed", Text ("ObjectiveLabel"));
 		for (int kills = 1; kills <= 2; kills++) {
 			Assert.Single (bosses);
 			int money = Player1.getMoney ();
@@ -127,7 +109,7 @@ public class SurvivalTests
 			}
 			Host.Run (5.2f);
 			Assert.Empty (bosses);
-			Assert.Equal (kills.ToString (), T ("ObjectiveCount"));
+			Assert.Equal (kills.ToString (), Text ("ObjectiveCount"));
 			Assert.Contains ("Kill Loot : " + (Player1.getMoney () - money) + " coins", Toasts ());
 			Assert.Equal (kills, (int) Player1.RankABossHi);
 			Assert.Equal (kills, ObscuredPrefs.GetInt ("BossRankA", 0));
