@@ -93,7 +93,6 @@ public class AndroidInAppPurchaseManager
 	public static bool testAnswersPaid;
 
 	readonly AndroidInventory _inventory = new AndroidInventory ();
-	readonly List<string> productIds = new List<string> ();
 	readonly Dictionary<string, List<DataEventHandlerFunction>> listeners = new Dictionary<string, List<DataEventHandlerFunction>> ();
 	readonly List<CEvent> pending = new List<CEvent> ();
 
@@ -104,12 +103,9 @@ public class AndroidInAppPurchaseManager
 
 	public AndroidInventory inventory { get { return _inventory; } }
 
-	/// <summary>The SKUs added with addProduct.</summary>
-	public IList<string> products { get { return productIds.AsReadOnly (); } }
-
+	/// <summary>Does nothing: with no store, there are no product details to ask for.</summary>
 	public void addProduct (string SKU)
 	{
-		if (!productIds.Contains (SKU)) productIds.Add (SKU);
 	}
 
 	/// <summary>Registers the handler for that event name (once: adding it again does nothing).</summary>
@@ -185,19 +181,14 @@ public class AndroidInAppPurchaseManager
 
 public class AndroidMessage
 {
-	public readonly string title;
-	public readonly string message;
-
-	AndroidMessage (string title, string message)
+	AndroidMessage ()
 	{
-		this.title = title;
-		this.message = message;
 	}
 
 	/// <summary>Shows the message as a log line.</summary>
 	public static AndroidMessage Create (string title, string message)
 	{
 		Debug.Log ("message: " + title + ": " + message);
-		return new AndroidMessage (title, message);
+		return new AndroidMessage ();
 	}
 }

@@ -23,8 +23,6 @@ public class LTDescr
 	internal bool started, removed;
 	internal LeanTweenType ease = LeanTweenType.linear;
 
-	public GameObject gameObject { get { return target; } }
-
 	public LTDescr setEase (LeanTweenType easeType)
 	{
 		ease = easeType;

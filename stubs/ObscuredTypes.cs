@@ -7,7 +7,7 @@ using UnityEngine;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	/// <summary>An int in all but name: converts to and from int and prints as an int would.</summary>
-	public struct ObscuredInt : IFormattable, IEquatable<ObscuredInt>, IComparable<ObscuredInt>, IComparable<int>, IComparable
+	public struct ObscuredInt : IFormattable
 	{
 		readonly int value;
 
@@ -31,11 +31,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			return new ObscuredInt (x.value + 1);
 		}
 
-		public static ObscuredInt operator -- (ObscuredInt x)
-		{
-			return new ObscuredInt (x.value - 1);
-		}
-
 		public override string ToString ()
 		{
 			return value.ToString ();
@@ -45,45 +40,10 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		{
 			return value.ToString (format, provider);
 		}
-
-		public bool Equals (ObscuredInt other)
-		{
-			return value == other.value;
-		}
-
-		public override bool Equals (object obj)
-		{
-			if (obj is ObscuredInt) return value == ((ObscuredInt)obj).value;
-			if (obj is int) return value == (int)obj;
-			return false;
-		}
-
-		public override int GetHashCode ()
-		{
-			return value.GetHashCode ();
-		}
-
-		public int CompareTo (ObscuredInt other)
-		{
-			return value.CompareTo (other.value);
-		}
-
-		public int CompareTo (int other)
-		{
-			return value.CompareTo (other);
-		}
-
-		public int CompareTo (object obj)
-		{
-			if (obj == null) return 1;
-			if (obj is ObscuredInt) return value.CompareTo (((ObscuredInt)obj).value);
-			if (obj is int) return value.CompareTo ((int)obj);
-			throw new ArgumentException ("Argument must be an int or ObscuredInt");
-		}
 	}
 
 	/// <summary>A string in all but name: converts to and from string.</summary>
-	public struct ObscuredString : IEquatable<ObscuredString>
+	public struct ObscuredString
 	{
 		readonly string value;
 
@@ -100,28 +60,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator string (ObscuredString value)
 		{
 			return value.value;
-		}
-
-		public override string ToString ()
-		{
-			return value;
-		}
-
-		public bool Equals (ObscuredString other)
-		{
-			return string.Equals (value, other.value);
-		}
-
-		public override bool Equals (object obj)
-		{
-			if (obj is ObscuredString) return Equals ((ObscuredString)obj);
-			if (obj is string) return string.Equals (value, (string)obj);
-			return false;
-		}
-
-		public override int GetHashCode ()
-		{
-			return value == null ? 0 : value.GetHashCode ();
 		}
 	}
 

@@ -2,7 +2,6 @@
 // sliced sprites only size their Renderer's bounds so the game can measure them.
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
 
 public class tk2dTextMesh : MonoBehaviour
@@ -110,11 +109,10 @@ public class tk2dUILayout : MonoBehaviour
 public class tk2dUILayoutItem
 {
 	public tk2dUILayout layout;
-	public bool fixedSize;
 
 	public static tk2dUILayoutItem FixedSizeLayoutItem ()
 	{
-		return new tk2dUILayoutItem { fixedSize = true };
+		return new tk2dUILayoutItem ();
 	}
 }
 
@@ -123,11 +121,6 @@ public class tk2dUILayoutContainer : tk2dUILayout
 	List<tk2dUILayoutItem> items = new List<tk2dUILayoutItem> ();
 
 	public int ItemCount { get { return items.Count; } }
-
-	/// <summary>The layouts in order, read-only.</summary>
-	public ReadOnlyCollection<tk2dUILayout> Layouts {
-		get { return items.ConvertAll (i => i.layout).AsReadOnly (); }
-	}
 
 	/// <summary>Inserts at index (clamped to 0..ItemCount) and parents the layout under this container.</summary>
 	public void AddLayoutAtIndex (tk2dUILayout layout, tk2dUILayoutItem item, int index)
@@ -148,8 +141,7 @@ public class tk2dUILayoutContainer : tk2dUILayout
 public class tk2dUIScrollableArea : MonoBehaviour
 {
 	float value;
-	/// <summary>When left unset, the first tk2dUILayoutContainer in this object or its children.</summary>
-	public tk2dUILayoutContainer contentLayoutContainer;
+	tk2dUILayoutContainer contentLayoutContainer;
 
 	/// <summary>Scroll position, kept within 0..1.</summary>
 	public float Value {
@@ -157,33 +149,23 @@ public class tk2dUIScrollableArea : MonoBehaviour
 		set { this.value = Math.Max (0f, Math.Min (1f, value)); }
 	}
 
+	/// <summary>The first tk2dUILayoutContainer in this object or its children.</summary>
 	public tk2dUILayoutContainer ContentLayoutContainer {
 		get {
 			if (contentLayoutContainer == null) contentLayoutContainer = GetComponentInChildren<tk2dUILayoutContainer> (true);
 			return contentLayoutContainer;
 		}
-		set { contentLayoutContainer = value; }
 	}
 }
 
 public class tk2dUIToggleControl : MonoBehaviour
 {
-	public bool isOn;
-
-	public bool IsOn {
-		get { return isOn; }
-		set { isOn = value; }
-	}
+	public bool IsOn { get; set; }
 }
 
 public class tk2dCameraAnchor : MonoBehaviour
 {
-	public Camera anchorCamera;
-
-	public Camera AnchorCamera {
-		get { return anchorCamera; }
-		set { anchorCamera = value; }
-	}
+	public Camera AnchorCamera { get; set; }
 }
 
 /// <summary>Named only by tk2dRuntime.ISpriteCollectionForceBuild; holds nothing.</summary>

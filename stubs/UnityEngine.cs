@@ -42,23 +42,12 @@ namespace UnityEngine
 			return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode (this);
 		}
 
-		public override string ToString ()
-		{
-			return name;
-		}
-
 		public static void Destroy (Object obj)
 		{
 			if (!obj) return;
 			if (obj is GameObject go) go.DestroyTree ();
 			else if (obj is Component c && !(c is Transform)) c.gameObject.RemoveComponent (c);
 			else obj.destroyed = true;
-		}
-
-		public static void Destroy (Object obj, float t)
-		{
-			if (t <= 0) Destroy (obj);
-			else Host.Schedule (t, () => Destroy (obj));
 		}
 
 		public static void DontDestroyOnLoad (Object target)
@@ -85,11 +74,6 @@ namespace UnityEngine
 			return o;
 		}
 
-		public static T Instantiate<T> (T original) where T : Object
-		{
-			return (T)Instantiate ((Object)original);
-		}
-
 		/// <summary>The components of that type on every active object of the scene.</summary>
 		public static T[] FindObjectsOfType<T> () where T : Object
 		{
@@ -104,16 +88,10 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component> ();
 		internal bool isAsset, keepOnLoad;
 		bool active = true;
-		public string tag = "Untagged";
 
 		public GameObject () : this ("New Game Object") { }
 
 		public GameObject (string name) : this (name, false) { }
-
-		public GameObject (string name, params Type[] types) : this (name, false)
-		{
-			foreach (var t in types) AddComponent (t);
-		}
 
 		internal GameObject (string name, bool asset)
 		{
@@ -124,7 +102,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 
 		public bool activeInHierarchy {
@@ -209,11 +186,6 @@ namespace UnityEngine
 			return components.FirstOrDefault (type.IsInstanceOfType);
 		}
 
-		public T[] GetComponents<T> ()
-		{
-			return components.OfType<T> ().ToArray ();
-		}
-
 		public T GetComponentInChildren<T> ()
 		{
 			return GetComponentInChildren<T> (false);
@@ -249,16 +221,6 @@ namespace UnityEngine
 			SendMessage (methodName, null, SendMessageOptions.RequireReceiver);
 		}
 
-		public void SendMessage (string methodName, object value)
-		{
-			SendMessage (methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage (string methodName, SendMessageOptions options)
-		{
-			SendMessage (methodName, null, options);
-		}
-
 		public void SendMessage (string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
@@ -287,18 +249,13 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
 		public T GetComponent<T> () { return owner.GetComponent<T> (); }
-		public Component GetComponent (Type type) { return owner.GetComponent (type); }
-		public T[] GetComponents<T> () { return owner.GetComponents<T> (); }
 		public T GetComponentInChildren<T> () { return owner.GetComponentInChildren<T> (); }
 		public T GetComponentInChildren<T> (bool includeInactive) { return owner.GetComponentInChildren<T> (includeInactive); }
 		public T[] GetComponentsInChildren<T> () { return owner.GetComponentsInChildren<T> (); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive) { return owner.GetComponentsInChildren<T> (includeInactive); }
 		public void SendMessage (string methodName) { owner.SendMessage (methodName); }
-		public void SendMessage (string methodName, object value) { owner.SendMessage (methodName, value); }
-		public void SendMessage (string methodName, object value, SendMessageOptions options) { owner.SendMessage (methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -511,7 +468,7 @@ namespace UnityEngine
 
 		static GameObject MakeObjects (GameObject original, Transform parent, Dictionary<object, object> map)
 		{
-			var copy = new GameObject (original.name) { tag = original.tag };
+			var copy = new GameObject (original.name);
 			copy.SetActiveQuiet (original.activeSelf);
 			map[original] = copy;
 			map[original.transform] = copy.transform;
@@ -561,7 +518,7 @@ namespace UnityEngine
 				foreach (var item in list) copy.Add (CopyValue (item, map));
 				return copy;
 			}
-			if (type.IsClass && type.IsSerializable && !(value is string) && !type.Namespace?.StartsWith ("System") == true) {
+			if (type.IsClass && type.IsDefined (typeof (SerializableAttribute), false) && !(value is string) && !type.Namespace?.StartsWith ("System") == true) {
 				var copy = Activator.CreateInstance (type, true);
 				CopyFields (value, copy, type, map);
 				return copy;

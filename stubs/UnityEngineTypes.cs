@@ -1,16 +1,14 @@
 // Stand-in for the Unity engine (UnityEngine): the transform, the value types and the engine
 // services (time, random, input, application, player prefs, resources, debug log) the game calls.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform> ();
 		Transform parentTransform;
@@ -28,12 +26,6 @@ namespace UnityEngine
 		public Transform parent { get { return parentTransform; } set { SetParent (value); } }
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild (int index)
-		{
-			return children[index];
-		}
 
 		/// <summary>Keeps the world position, as Unity does.</summary>
 		public void SetParent (Transform newParent)
@@ -67,11 +59,6 @@ namespace UnityEngine
 		{
 			return Find (name);
 		}
-
-		public IEnumerator GetEnumerator ()
-		{
-			return children.ToList ().GetEnumerator ();
-		}
 	}
 
 	public struct Vector3
@@ -79,7 +66,6 @@ namespace UnityEngine
 		public float x, y, z;
 
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3 (float x, float y) : this (x, y, 0) { }
 
 		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
@@ -87,22 +73,13 @@ namespace UnityEngine
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator * (float d, Vector3 a) { return a * d; }
 		public static Vector3 operator / (Vector3 a, float d) { return new Vector3 (a.x / d, a.y / d, a.z / d); }
 		public static bool operator == (Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
 		public static bool operator != (Vector3 a, Vector3 b) { return !(a == b); }
 
-		public static Vector3 Lerp (Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp01 (t);
-			return a + (b - a) * t;
-		}
-
 		public override bool Equals (object o) { return o is Vector3 v && this == v; }
 		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () << 2 ^ z.GetHashCode () >> 2; }
-		public override string ToString () { return string.Format (CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Vector2
@@ -111,11 +88,8 @@ namespace UnityEngine
 
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 
-		public static Vector2 zero { get { return new Vector2 (0, 0); } }
 		public static Vector2 one { get { return new Vector2 (1, 1); } }
-		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
-		public override string ToString () { return string.Format (CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y); }
 	}
 
 	/// <summary>Kept as its Euler angles: the game only sets and reads those.</summary>
@@ -124,7 +98,7 @@ namespace UnityEngine
 		Vector3 angles;
 
 		public static Quaternion identity { get { return new Quaternion (); } }
-		public Vector3 eulerAngles { get { return angles; } set { angles = value; } }
+		public Vector3 eulerAngles { get { return angles; } }
 
 		public static Quaternion Euler (float x, float y, float z)
 		{
@@ -154,8 +128,6 @@ namespace UnityEngine
 	{
 		public Vector3 center, size;
 
-		public Bounds (Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-
 		public Vector3 extents { get { return size / 2; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
@@ -173,9 +145,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static int Max (int a, int b) { return Math.Max (a, b); }
-		public static float Max (float a, float b) { return Math.Max (a, b); }
 		public static int Min (int a, int b) { return Math.Min (a, b); }
-		public static float Min (float a, float b) { return Math.Min (a, b); }
 		public static float Round (float f) { return (float)Math.Round (f, MidpointRounding.ToEven); }
 		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
 		public static float Clamp (float v, float min, float max) { return Math.Max (min, Math.Min (max, v)); }
@@ -196,21 +166,19 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time { get { return Host.time; } }
 		public static float deltaTime { get { return Host.frameTime; } }
 	}
 
 	public static class Debug
 	{
 		public static void Log (object message) { Console.WriteLine (message); }
-		public static void LogWarning (object message) { Console.WriteLine ("Warning: " + message); }
 		public static void LogError (object message) { Console.WriteLine ("Error: " + message); }
 		public static void LogException (Exception e) { Console.WriteLine ("Exception: " + e); }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { WindowsPlayer, IPhonePlayer, Android }
 
-	public enum KeyCode { None, Escape, Return, Space, Menu }
+	public enum KeyCode { Escape }
 
 	public static class Input
 	{
@@ -257,10 +225,8 @@ namespace UnityEngine
 		public static void Reload () { values = Load (); }
 
 		public static void Save () { File.WriteAllText (path, JsonSerializer.Serialize (values)); }
-		public static void DeleteAll () { values.Clear (); }
 		public static void DeleteKey (string key) { values.Remove (key); }
 
-		public static int GetInt (string key) { return GetInt (key, 0); }
 		public static int GetInt (string key, int defaultValue) { return values.TryGetValue (key, out var v) ? v.GetInt32 () : defaultValue; }
 		public static void SetInt (string key, int value) { values[key] = JsonSerializer.SerializeToElement (value); }
 		public static float GetFloat (string key) { return GetFloat (key, 0f); }
@@ -337,7 +303,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public Bounds bounds;
-		public bool enabled = true;
 	}
 
 	public class Camera : Behaviour { }
@@ -345,35 +310,28 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		public bool enabled = true;
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 size = Vector3.one;
-	}
+	public class BoxCollider : Collider { }
 
 	public class AudioClip : Object { }
 
-	/// <summary>Playing a clip writes a log line.</summary>
+	/// <summary>Playing a sound writes a log line.</summary>
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public float pitch = 1f, volume = 1f;
+		public float pitch = 1f;
 		public bool isPlaying { get; private set; }
 
 		public void Play ()
 		{
 			isPlaying = true;
-			Debug.Log ("sound: " + (clip ? clip.name : name));
+			Debug.Log ("sound: " + name);
 		}
 
 		public void PlayOneShot (AudioClip oneShot)
 		{
 			Debug.Log ("sound: " + (oneShot ? oneShot.name : name));
 		}
-
-		public void Stop () { isPlaying = false; }
 	}
 
 	/// <summary>Alive for its duration of game time after Play.</summary>
@@ -383,7 +341,6 @@ namespace UnityEngine
 		float playedAt = float.NegativeInfinity;
 
 		public void Play () { playedAt = Host.time; }
-		public void Stop () { playedAt = float.NegativeInfinity; }
 		public bool isPlaying { get { return Host.time < playedAt + duration; } }
 		public bool IsAlive (bool withChildren) { return isPlaying; }
 	}

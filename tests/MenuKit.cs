@@ -61,7 +61,12 @@ static class Menu
 		return p.AddComponent<tk2dUILayout> ();
 	}
 
-	public static tk2dUILayout[] Rows (tk2dUIScrollableArea a) { return a.ContentLayoutContainer.Layouts.ToArray (); }
+	/// <summary>The layouts parented under the list's container, in child order.</summary>
+	public static tk2dUILayout[] Rows (tk2dUIScrollableArea a)
+	{
+		var c = a.ContentLayoutContainer.transform;
+		return c.GetComponentsInChildren<tk2dUILayout> (true).Where (l => l.transform.parent == c).ToArray ();
+	}
 
 	public static string Label (tk2dUILayout row, string child) { return row.transform.Find (child).GetComponentInChildren<tk2dTextMesh> ().text; }
 
