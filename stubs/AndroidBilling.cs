@@ -181,10 +181,6 @@ public class AndroidInAppPurchaseManager
 
 public class AndroidMessage
 {
-	AndroidMessage ()
-	{
-	}
-
 	/// <summary>Shows the message as a log line.</summary>
 	public static AndroidMessage Create (string title, string message)
 	{
