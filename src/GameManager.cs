@@ -75,10 +75,7 @@ public class GameManager : MonoBehaviour
 		if (allowReset && !hasPossibleMove ()) rerollColours ();
 		hasStarted = true;
 		JMFRelay.onGameStart ();
-		List<PanelDefinition> kinds;
-		List<BoardPanel> panels = panelsNow (out kinds);
-		for (int i = 0; i < panels.Count; i++)
-			if (kinds[i] != null) kinds[i].onGameStart (panels[i].master);
+		forEachPanel (PanelHook.GameStart);
 	}
 
 	/// <summary>
@@ -140,10 +137,7 @@ public class GameManager : MonoBehaviour
 		swapHorizontal = dx != 0;
 		wc.onPlayerMove ();
 		JMFRelay.onPlayerMove ();
-		List<PanelDefinition> kinds;
-		List<BoardPanel> panels = panelsNow (out kinds);
-		for (int i = 0; i < panels.Count; i++)
-			if (kinds[i] != null) kinds[i].onPlayerMove (panels[i]);
+		forEachPanel (PanelHook.PlayerMove);
 		if (yingYang) fireYingYang (a, b);
 		notifyBoardHasChanged ();
 		return true;
@@ -718,10 +712,7 @@ public class GameManager : MonoBehaviour
 			JMFRelay.onComboEnd ();
 			currentCombo = 0;
 			JMFRelay.onBoardStabilize ();
-			List<PanelDefinition> kinds;
-			List<BoardPanel> panels = panelsNow (out kinds);
-			for (int i = 0; i < panels.Count; i++)
-				if (kinds[i] != null) kinds[i].onBoardStabilize (panels[i]);
+			forEachPanel (PanelHook.BoardStabilize);
 			if (JMFUtils.wc != null) JMFUtils.wc.onBoardSettled ();
 			// The settle hooks (enemies, skills) may have changed the board; once the battle is over nothing more counts.
 			if (!isGameOver && (needsFill () || hasMatches ())) continue;
@@ -747,18 +738,25 @@ public class GameManager : MonoBehaviour
 		isCheckingPossibleMoves = false;
 	}
 
-	/// <summary>The cells' panels and (in kinds) their kinds as they are now: a panel hook runs once per cell on these.</summary>
-	List<BoardPanel> panelsNow (out List<PanelDefinition> kinds)
+	enum PanelHook { GameStart, PlayerMove, BoardStabilize }
+
+	/// <summary>Runs a panel hook once per cell, on the cells and kinds as they are before the first call.</summary>
+	void forEachPanel (PanelHook hook)
 	{
 		List<BoardPanel> panels = new List<BoardPanel> ();
-		kinds = new List<PanelDefinition> ();
+		List<PanelDefinition> kinds = new List<PanelDefinition> ();
 		for (int x = 0; x < boardWidth; x++) {
 			for (int y = 0; y < boardHeight; y++) {
 				panels.Add (board[x, y].panel);
 				kinds.Add (board[x, y].panel.pnd);
 			}
 		}
-		return panels;
+		for (int i = 0; i < panels.Count; i++) {
+			if (kinds[i] == null) continue;
+			if (hook == PanelHook.GameStart) kinds[i].onGameStart (panels[i].master);
+			else if (hook == PanelHook.PlayerMove) kinds[i].onPlayerMove (panels[i]);
+			else kinds[i].onBoardStabilize (panels[i]);
+		}
 	}
 
 	#endregion
