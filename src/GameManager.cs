@@ -722,16 +722,22 @@ public class GameManager : MonoBehaviour
 		checkPossibleMoves ();
 	}
 
+	/// <summary>True once onNoMoreMoves was raised for a board that was not re-rolled, until a move is found again.</summary>
+	bool noMoreMovesRaised;
+
 	void checkPossibleMoves ()
 	{
 		if (isGameOver) return;
 		isCheckingPossibleMoves = true;
-		if (!hasPossibleMove ()) {
+		if (hasPossibleMove ()) noMoreMovesRaised = false;
+		else if (!noMoreMovesRaised) {
 			JMFRelay.onNoMoreMoves ();
+			noMoreMovesRaised = true;
 			if (allowReset && !isGameOver) {
 				animScript.doAnim (animType.NOMOREMOVES, 0, 0);
 				rerollColours ();
 				JMFRelay.onBoardReset ();
+				noMoreMovesRaised = false;
 			}
 			if (needsFill () || hasMatches ()) notifyBoardHasChanged ();
 		}

@@ -196,6 +196,10 @@ public class BoardTests : IDisposable
 		try {
 			gm.notifyBoardHasChanged ();
 			Settle ();
+			// A dying minion's cell set back to basic starts another resolve on the same board.
+			At (3, 3).removePiece ();
+			At (3, 3).panel.setType (Def<BasicPanel> (), 0);
+			Settle ();
 		} finally {
 			JMFRelay.dlgOnNoMoreMoves = null;
 		}
