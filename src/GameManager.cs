@@ -732,13 +732,11 @@ public class GameManager : MonoBehaviour
 		if (hasPossibleMove ()) noMoreMovesRaised = false;
 		else if (!noMoreMovesRaised) {
 			JMFRelay.onNoMoreMoves ();
-			noMoreMovesRaised = true;
 			if (allowReset && !isGameOver) {
 				animScript.doAnim (animType.NOMOREMOVES, 0, 0);
 				rerollColours ();
 				JMFRelay.onBoardReset ();
-				noMoreMovesRaised = false;
-			}
+			} else noMoreMovesRaised = true;
 			if (needsFill () || hasMatches ()) notifyBoardHasChanged ();
 		}
 		isCheckingPossibleMoves = false;
