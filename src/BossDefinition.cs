@@ -298,13 +298,12 @@ public class BossDefinition : System.ICloneable {
 					gm.animScript.doAnim(animType.RESISTATTACK, x,y);
 				else {
 					gm.board[x, y].panel.setType(pd, strength);
-					if(bp.bossActAnim != null){
+					if(bp.bossActAnim != null)
 						PoolManager.Pools[animPoolName].Spawn(bp.bossActAnim.transform,  gm.board[x,y].position + new Vector3(0f,0f,-10f), Quaternion.identity);
-						if(target != null)
-							JMFRelay.onEnemyAttack(target,x,y);
-						else
-							JMFRelay.onEnemyAttack(board,x,y);
-					}
+					if(target != null)
+						JMFRelay.onEnemyAttack(target,x,y);
+					else
+						JMFRelay.onEnemyAttack(board,x,y);
 				}
 				break;
 			}

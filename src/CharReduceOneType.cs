@@ -7,9 +7,9 @@ public class CharReduceOneType : Perks {
 	}
 	
 	public override void onPreGameStart() {
-		// This lowers the active element count by one. The code itself does not enforce the stated
-		// minimum.
-		JMFUtils.gm.NumOfActiveType--;
+		// This lowers the active element count by one, to no fewer than the stated minimum of 3.
+		if (JMFUtils.gm.NumOfActiveType > 3)
+			JMFUtils.gm.NumOfActiveType--;
 		Utils.toastAdd("Skill : Seishin element!");
 	}
 }

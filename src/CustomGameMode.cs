@@ -1073,9 +1073,9 @@ public class CustomGameMode : MonoBehaviour
                 hasExecuted = true;
             }
 
-            // The minimum always drops by at least 1. For example, at difficulty 0 the first tier
-            // range 10..15 becomes 9..15.
-            minAttackNum = minAttackNum - Mathf.Max(1, (int) Player1.customGameDifficulty);
+            // The minimum always drops by at least 1, but stays at least 1 so the countdown can
+            // reach 0. For example, at difficulty 0 the first tier range 10..15 becomes 9..15.
+            minAttackNum = Mathf.Max(1, minAttackNum - Mathf.Max(1, (int) Player1.customGameDifficulty));
             maxAttackNum = maxAttackNum - (int) Player1.customGameDifficulty;
 
             nextAttack = Random.Range(minAttackNum, maxAttackNum + 1);

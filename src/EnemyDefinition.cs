@@ -69,7 +69,7 @@ public class EnemyDefinition : System.ICloneable {
 				moveSomewhere();
 				turnsBeforeMoving = UnityEngine.Random.Range(minTurnToMove, maxTurnToMove + 1);
 				wasAbleToMove = true;
-				if(attackAfterMove && canAttack)
+				if(attackAfterMove && canAttack && target != null)
 					chainAttack();
 			}
 		}
@@ -209,8 +209,8 @@ public class EnemyDefinition : System.ICloneable {
 
 	private bool verifyTargetPlace(int x, int y){
 		// Used only for teleporting. There is no lower-bound check, so inputs are assumed to come
-		// from Random.Range starting at zero; the last row and column are always excluded.
-		if(x+1== gm.boardWidth || y+1== gm.boardHeight)
+		// from Random.Range starting at zero.
+		if(x>= gm.boardWidth || y>= gm.boardHeight)
 			return false;
 	
 		if(!(gm.board[x, y].panel.pnd as BasicPanel))

@@ -11,6 +11,10 @@ public class ItemButton : MonoBehaviour {
     tk2dButton.OnClick += executeCommand;
   }
   
+  private void OnDisable() {
+    GetComponent<tk2dUIItem>().OnClick -= executeCommand;
+  }
+  
   public void setMode(Items inItem, bool type, tk2dUILayout inLayout) {
     
     thisItem = inItem;

@@ -24,6 +24,11 @@ public class ItemInfoButton : MonoBehaviour
 		component.OnClick += executeCommand;
 	}
 
+	private void OnDisable()
+	{
+		GetComponent<tk2dUIItem>().OnClick -= executeCommand;
+	}
+
 	private void executeCommand()
 	{
 		if (isOpen)

@@ -7,11 +7,15 @@ public class PerkButton : MonoBehaviour {
 	private bool isAdd;
 
 	/// <summary>
-	/// The click handler is added on every enable. Nothing in this class removes it.
+	/// The click handler is added on every enable and removed on every disable.
 	/// </summary>
 	private void OnEnable() {
 		tk2dUIItem myButton = GetComponent<tk2dUIItem>();
 		myButton.OnClick += executeCommand;
+	}
+
+	private void OnDisable() {
+		GetComponent<tk2dUIItem>().OnClick -= executeCommand;
 	}
 
 	/// <summary>

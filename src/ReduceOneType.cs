@@ -7,10 +7,12 @@ public class ReduceOneType : Perks {
 	}
 
 	/// <summary>
-	/// Lowers the number of active colour types by one before the board is generated.
+	/// Lowers the number of active colour types by one, to no fewer than 3, before the board is
+	/// generated.
 	/// </summary>
 	public override void onPreGameStart(){
-		JMFUtils.gm.NumOfActiveType--;
+		if (JMFUtils.gm.NumOfActiveType > 3)
+			JMFUtils.gm.NumOfActiveType--;
 		Utils.toastAdd("Skill : Skillful!");
 	}
 }

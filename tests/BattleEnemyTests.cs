@@ -68,6 +68,20 @@ public class BattleEnemyTests : IDisposable
 	}
 
 	[Fact]
+	public void AMinionWithNowhereToMoveKeepsItsCell ()
+	{
+		Load ("bossFightWithMaxMoves");
+		Begin ();
+		var minion = Def<MinionPanel> ().minions.Find (m => m.bpRef.master == gm.board[1, 1]);
+		foreach (var (x, y) in new[] { (0, 1), (2, 1), (1, 0), (1, 2) }) gm.board[x, y].panel.setType (Def<RockPanel> (), 5);
+		minion.ability = new EnemyDefinition { canMove = true, canAttack = true, causesBamboo = true, minTurnToMove = 1, maxTurnToMove = 1 };
+		minion.ability.init ();
+		Move ();
+		Assert.True (gm.board[1, 1].panel.pnd is MinionPanel);
+		Assert.Equal (4, Panels<RockPanel> ());
+	}
+
+	[Fact]
 	public void MasochistPaysAgainInABattleAfterOneLeftDuringItsCooldown ()
 	{
 		Use (0, new Perks[] { P<Masochist> () });

@@ -22,6 +22,10 @@ public class BattleSkillTests : IDisposable
 		Assert.Equal (1, Def<CoinPiece> ().chance);
 		Assert.True (Def<HorizontalPiece> ().ignoreReset && Def<VerticalPiece> ().ignoreReset && Def<BombPiece> ().ignoreReset
 			&& Def<SpecialFive> ().ignoreReset && Def<SpecialSix> ().ignoreReset);
+		// A level with three colours keeps them: Skillful and Seishin Element stop at the minimum.
+		gm.NumOfActiveType = 3;
+		JMFRelay.onPreGameStart ();
+		Assert.Equal (3, gm.NumOfActiveType);
 	}
 
 	[Fact]

@@ -28,6 +28,8 @@ public class MenuShopTests : IDisposable
 		(limit, name) = (Scene.Add<tk2dTextMesh> ("Limit"), Scene.Add<tk2dTextMesh> ("Name"));
 		wire (list, RowPrefab (button, script));
 		Host.Step ();
+		// The panel is closed and opened again once: each button still acts once a click.
+		foreach (var a in new[] { add, del }) { a.gameObject.SetActive (false); a.gameObject.SetActive (true); }
 	}
 
 	void Boosts ()

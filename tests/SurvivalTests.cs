@@ -1,3 +1,4 @@
+using System.Reflection;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -27,6 +28,18 @@ public class SurvivalTests
 		foreach (Board b in gm.board) b.reset (Def<NormalPiece> (), (b.arrayRef[0] + 2 * b.arrayRef[1]) % 5);
 		gm.notifyBoardHasChanged ();
 		Settle ();
+	}
+
+	static void Kill (Boss boss)
+	{
+		for (int hits = 0; boss.currentHp > 0; hits++) {
+			Assert.InRange (hits, 0, 40);
+			var m = boss.bpRef.master;
+			gm.hitCell (m.arrayRef[0], m.arrayRef[1], 0);
+			gm.notifyBoardHasChanged ();
+			Host.Step ();
+		}
+		Host.Run (5.2f);
 	}
 
 	static int Lives { get { return int.Parse (Text ("Lives")); } }
@@ -99,15 +112,7 @@ public class SurvivalTests
 		for (int kills = 1; kills <= 2; kills++) {
 			Assert.Single (bosses);
 			int money = Player1.getMoney ();
-			var boss = bosses[0];
-			for (int hits = 0; boss.currentHp > 0; hits++) {
-				Assert.InRange (hits, 0, 40);
-				var m = boss.bpRef.master;
-				gm.hitCell (m.arrayRef[0], m.arrayRef[1], 0);
-				gm.notifyBoardHasChanged ();
-				Host.Step ();
-			}
-			Host.Run (5.2f);
+			Kill (bosses[0]);
 			Assert.Empty (bosses);
 			Assert.Equal (kills.ToString (), Text ("ObjectiveCount"));
 			Assert.Contains ("Kill Loot : " + (Player1.getMoney () - money) + " coins", Toasts ());
@@ -121,7 +126,17 @@ public class SurvivalTests
 			Assert.Contains ("BOSS WARNING !!!", Toasts ());
 			Assert.Equal (bosses[0].ability.hpMax + " / " + bosses[0].ability.hpMax, Scene.Text (bosses[0].bossGo));
 		}
-		GameOver ("You managed to kill 2 Bosses!");
+		// From 80 kills, with two boss slots, the countdown drawn when a boss comes into an empty
+		// board stays above zero, so a second boss still comes.
+		foreach (var (field, value) in new[] { ("currentKills", 80), ("maxBosses", 2) })
+			typeof (CustomGameMode).GetField (field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue (JMFUtils.cgm, value);
+		Random.InitState (6);
+		Kill (bosses[0]);
+		for (int moves = 0; bosses.Count < 2; moves++) {
+			Assert.InRange (moves, 0, 25);
+			Move ();
+		}
+		GameOver ("You managed to kill 81 Bosses!");
 	}
 
 	[Fact]
